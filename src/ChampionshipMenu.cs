@@ -1,0 +1,73 @@
+using UnityEngine;
+/// <summary>
+/// Car picker. Cars past the unlocked count are disabled and show their lock object.
+/// </summary>
+public class ChampionshipMenu : MonoBehaviour {
+	public UIButton[] cars;
+	
+	
+	public GameObject[] locs;
+	int unlockedCars = 1;
+	
+	MenuManager menuManager;
+	GameManager gameManager;
+	GameMaster gameMaster;
+	MenuBehaviour menuBehaviour;
+	void Start() {
+		gameManager = GameManager.Instance;
+		gameMaster = GameMaster.Instance;
+		menuManager = FindObjectOfType(typeof(MenuManager)) as MenuManager;
+		menuBehaviour = GetComponent<MenuBehaviour>();
+		// lastUnlock is zero-based, so 0 unlocked means one car is available. locs must be at
+		// least as long as cars.
+		unlockedCars = gameMaster.lastUnlock + 1;
+
+		for(int i = 0; i < cars.Length; i++) {
+			if(i > unlockedCars-1) {
+				cars[i].state = UIButtonColor.State.Disabled;
+				cars[i].GetComponent<Collider>().enabled = false;
+				
+				locs[i].SetActive(true);
+			}
+		}
+	}
+	void Update() {
+		if(menuManager.StartButton()) {
+			for(int i = 0; i < cars.Length;i++) {
+				// The hovered button's GameObject name picks the car, and each car sets its own
+				// difficulty. The menu advances even when nothing is hovered.
+				if(cars[i].state == UIButtonColor.State.Hover) {
+					switch(cars[i].gameObject.name) {
+					case "Buggy":
+						gameManager.SelectCar(1,CarType.Buggy);
+						gameManager.DifficultyLevel = Difficulty.Hard;
+						break;
+					case "Jeep":
+						gameManager.SelectCar(1,CarType.Jeep);
+						gameManager.DifficultyLevel = Difficulty.Easy;
+						break;
+					case "Monster":
+						gameManager.SelectCar(1,CarType.MonsterTruck);
+						gameManager.DifficultyLevel = Difficulty.VeryHard;
+						break;
+					case "Land":
+						gameManager.SelectCar(1,CarType.Land);
+						gameManager.DifficultyLevel = Difficulty.Normal;
+						break;
+					case "Speedy":
+						gameManager.SelectCar(1,CarType.Speedy);
+						gameManager.DifficultyLevel = Difficulty.Speedy;
+						break;
+					default:
+						gameManager.SelectCar(1,CarType.Jeep);
+						gameManager.DifficultyLevel = Difficulty.Easy;
+						break;
+					}
+				}
+			}
+			menuManager.ChangeMenu(menuBehaviour._nextMenu[0],true);
+		} else if(menuManager.Cancel()) {
+			menuManager.ChangeMenu(menuBehaviour._lastMenu,true);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour to the object.
+/// </summary>
+public class F1ChampionshipWinBehaviour : MonoBehaviour {
+
+
+
+
+
+}
