@@ -159,6 +159,15 @@ namespace UnityEngine
 		/// <summary>Loads a scene at once (the host's start).</summary>
 		public static void Load(string name) { pendingScene = name; LoadNow(); }
 
+		/// <summary>Makes an inactive object an asset to instantiate from (a prefab): it leaves the scene
+		/// and becomes active for its copies.</summary>
+		public static GameObject Prefab(GameObject o)
+		{
+			foreach (Transform t in o.GetComponentsInChildren<Transform>(true)) objects.Remove(t.gameObject);
+			o.SetActiveQuiet();
+			return o;
+		}
+
 		/// <summary>Forgets every object and setting: a fresh start of the program.</summary>
 		public static void Reset()
 		{
