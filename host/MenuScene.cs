@@ -63,6 +63,11 @@ namespace Host
 			GameObject hub = Page(root, "Championship Preview"), circuitDone = Page(root, "Championship CircuitDone");
 			GameObject cupWin = Page(root, "Championship CupWin"), cupLose = Page(root, "Championship CupLose");
 			GameObject garage = Page(root, "Championship Garage");
+			GameObject trial = Page(root, "Time Trial Menu"), prePlay = Page(root, "Time Trial PrePlay Menu");
+			GameObject loadRanking = Page(root, "Loading Ranking"), ranking = Page(root, "Ranking Menu");
+			GameObject training = Page(root, "Training Menu");
+			GameObject carSelect = Page(root, "Multiplayer Local CarSelect"), grid = Page(root, "Multiplayer Local TrackSelect");
+			GameObject laps = Page(root, "Multiplayer Local TrackConfiguration"), wins = Page(root, "Multiplayer Local RaceLeaderboard");
 			manager.initialScreen = title;
 
 			// Title: A loads the save and opens the mode select.
@@ -71,8 +76,9 @@ namespace Host
 			press.secondIndex = Label(title, "Loading", "Loading...").gameObject;
 			Menu(title, false, null, new[] { modes });
 
-			Menu(modes, true, title, new[] { players, options },
-				Button(modes, "Championship", 0), Button(modes, "Options", 1));
+			Menu(modes, true, title, new[] { players, trial, carSelect, training, options },
+				Button(modes, "Championship", 0), Button(modes, "Time Trial", 1), Button(modes, "Multiplayer", 2),
+				Button(modes, "Training", 3), Button(modes, "Options", 4));
 
 			// Sound options: UP/DOWN choose the row, LEFT/RIGHT move its slider.
 			var music = Add<F1MusicManager>(options);
@@ -90,6 +96,13 @@ namespace Host
 			Menu(options, true, modes, new[] { modes });
 
 			ChampionshipScreens(root, cup, modes, players, setup, hub, circuitDone, cupWin, cupLose, garage);
+			TimeTrialScreens(root, manager, modes, trial, prePlay, loadRanking, ranking);
+			MultiplayerScreens(modes, carSelect, grid, laps, wins);
+
+			var cars = new[] { "Buggy", "Jeep", "Monster", "Land", "Speedy" }.Select((c, i) => Button(training, c, i)).ToArray();
+			Add<TrainingMenu>(training).cars = cars;
+			Label(training, "Hint", "PLUS: start   B: back");
+			Menu(training, false, modes, new GameObject[0], cars);
 			root.SetActive(true);
 		}
 
@@ -161,6 +174,7 @@ namespace Host
 			done.unlockObjects = Tracks.Select(t => Label(done.secondMenu, "Unlock " + t, "You unlocked " + t, false).gameObject).ToArray();
 			Menu(circuitDone, true, null, new[] { garage });
 
+			Garage(garage, GarageManager.GarageType.PROGRESSIVE, 0, false);
 			Menu(garage, true, null, new[] { hub });
 
 			GameObject winPanel = Obj("Cup", cupWin);
@@ -179,6 +193,171 @@ namespace Host
 			lose.position1 = Label(cupLose, "Position1");
 			lose.position2 = Label(cupLose, "Position2", "", false);
 			Menu(cupLose, true, null, new[] { modes });
+		}
+
+		/// <summary>Time trial: a circuit each cup, its preview with the best time, and the online
+		/// ranking of its best times.</summary>
+		static void TimeTrialScreens(GameObject root, MenuManager manager, GameObject modes, GameObject trial, GameObject prePlay,
+			GameObject loadRanking, GameObject ranking)
+		{
+			var config = Add<TimeTrialConfig>(trial);
+			config.cups = Tracks.Select((t, i) =>
+			{
+				var cup = Add<CupManager>(Obj("TimeTrial Cup " + t, root));
+				cup.difficulty = (Difficulty)i;
+				cup.playerCar = CarType.F1;
+				cup.cupName = t;
+				cup.trackNames = new[] { t };
+				cup.trackScenes = new[] { TrackScenes[i] };
+				cup.laps = new[] { Laps };
+				return cup;
+			}).ToArray();
+			config.cupsList = Tracks.Select((t, i) =>
+			{
+				UIButton button = Button(trial, t, i);
+				Label(button.gameObject, "Lock", "Locked", false);
+				return button;
+			}).ToArray();
+			Menu(trial, true, modes, config.cupsList.Select(b => prePlay).ToArray(), config.cupsList);
+
+			var preview = Add<TimeTrialPreview>(prePlay);
+			preview.cupsList = Tracks.Select(t => Label(prePlay, "Cup " + t, t, false).gameObject).ToArray();
+			preview.carsList = Tracks.Select((t, i) => Label(prePlay, "Car" + i, ((CarType)i).ToString(), false).gameObject).ToArray();
+			preview.playerName = Label(prePlay, "PlayerName");
+			preview.playerTime = Label(prePlay, "BestTime");
+			Menu(prePlay, false, trial, new[] { null, loadRanking }, Button(prePlay, "Play", 0), Button(prePlay, "Ranking", 1));
+
+			var loading = Add<LoadingRanking>(loadRanking);
+			loading.messageScreen = Label(loadRanking, "Connect", "Connect to the online ranking? (A: yes, B: no)", false).gameObject;
+			loading.loadingScreen = Obj("Loading", loadRanking, false);
+			loading.loadingMessage = Label(loading.loadingScreen, "Message", "Loading ranking...");
+			loading.infoButtons = Label(loadRanking, "Buttons", "A: OK   B: back", false).gameObject;
+			loading.errorMessage = Obj("Error", loadRanking, false);
+			loading.errorText = Label(loading.errorMessage, "Text");
+			var error = Add<LoadRankingError>(Obj("Wait", loading.loadingScreen));
+			error.waitTempInit = 10;
+			SetField(error, "errorMessage", Label(error.gameObject, "Slow", "The server takes long to answer...", false).gameObject);
+			Menu(loadRanking, false, prePlay, new[] { ranking });
+			manager.loadRanking = loading;
+
+			var board = Add<RankingMenu>(ranking);
+			board.cupTitle = Label(ranking, "Cup");
+			board.buttons = new[] { Button(ranking, "Global", 0, true), Button(ranking, "Friends", 1, true), Button(ranking, "Near", 2, true) };
+			board.lists = new GameObject[0];
+			board.globalRanking = Rows(ranking, "Global");
+			board.friendsRanking = Rows(ranking, "Friends");
+			board.yourPosition = Rows(ranking, "Near");
+			Menu(ranking, false, prePlay, new GameObject[0], board.buttons);
+			manager.rankMenu = board;
+		}
+
+		static System.Collections.Generic.List<RankingItem> Rows(GameObject parent, string list)
+		{
+			return Enumerable.Range(0, 10).Select(i =>
+			{
+				var row = Add<RankingItem>(Obj(list + " Row" + i, parent, false));
+				row.position = Label(row.gameObject, "Position");
+				row.nnid = Label(row.gameObject, "Name");
+				row.score = Label(row.gameObject, "Time");
+				return row;
+			}).ToList();
+		}
+
+		/// <summary>A garage panel: the tokens label, a cursor, and a row each for max speed, acceleration,
+		/// brake, KERS, drag (ten level slots) and traction (off, on).</summary>
+		static GarageManager Garage(GameObject parent, GarageManager.GarageType type, int player, bool multiplayer)
+		{
+			GameObject o = Obj("Garage", parent, !multiplayer);
+			Label(o, "TitleInfo", "LEFT/RIGHT: take back or spend a token", false);
+			var stats = new[] { "MaxSpeed", "Acceleration", "Brake", "Kers", "Drag", "Traction" };
+			GameObject[] rows = stats.Select((n, i) => Obj(n, o)).ToArray();
+			for (int i = 0; i < rows.Length; i++) rows[i].transform.localPosition = new Vector3(0, -50 * i, 0);
+			System.Func<int, int, GameObject[]> slots = (row, count) =>
+				Enumerable.Range(0, count).Select(i => Sprite(rows[row], "Slot", "slot").gameObject).ToArray();
+			var garage = Add<GarageManager>(o);
+			garage.garageType = type;
+			garage.playerId = player;
+			garage.playerData = player;
+			garage.multiplayer = multiplayer;
+			garage.carPointsLabel = Label(o, "Tokens");
+			garage.cursor = Sprite(o, "Cursor", "cursor").transform;
+			garage.cursorOffset = 50;
+			garage.overScale = 1.2f;
+			garage.overSpeed = 1;
+			garage.minAlpha = 0.5f;
+			garage.sprites = rows.Select(r => Sprite(r, r.name, r.name)).ToArray();
+			garage.maxSpeedSlots = slots(0, 10);
+			garage.accelerationSlots = slots(1, 10);
+			garage.brakeSlots = slots(2, 10);
+			garage.kersSlots = slots(3, 10);
+			garage.dragSlots = slots(4, 10);
+			garage.tractionSlots = slots(5, 2);
+			return garage;
+		}
+
+		/// <summary>Local multiplayer: each controller joins and tunes its car, then the track grid, the laps,
+		/// and after a race the wins board.</summary>
+		static void MultiplayerScreens(GameObject modes, GameObject carSelect, GameObject grid, GameObject laps, GameObject wins)
+		{
+			Add<ResetGarages>(carSelect);
+			var join = Add<MultiplayerGUI>(carSelect);
+			join.references = Enumerable.Range(0, 4).Select(i =>
+			{
+				GameObject slot = Obj("Player" + (i + 1), carSelect);
+				var refs = Add<MultiplayerReferences>(slot);
+				refs.playerId = i + 1;
+				refs.defaultObjects = new[] { Label(slot, "Waiting", "Waiting").gameObject };
+				refs.canSelectObjects = new[] { Label(slot, "Join", "Press A to join").gameObject };
+				refs.initObjects = new[] { Garage(slot, GarageManager.GarageType.STATIC, i, true).gameObject };
+				refs.readyObjects = new[] { Label(slot, "Ready", "Ready!").gameObject };
+				return refs;
+			}).ToArray();
+			join.renderers = Enumerable.Range(0, 4).Select(i =>
+			{
+				var car = Add<MeshRenderer>(Obj("Car" + (i + 1), carSelect));
+				Add<MeshRenderer>(Obj("Body", car.gameObject));
+				return car;
+			}).ToArray();
+			join.textures = Enumerable.Range(0, 4).Select(i => new Texture2D { name = "car" + (i + 1) }).ToArray();
+			Menu(carSelect, false, modes, new[] { grid });
+
+			var tracks = Tracks.Select((t, i) =>
+			{
+				UIButton button = Button(grid, t, i);
+				var track = Add<TrackSelector>(button.gameObject);
+				track.sceneName = TrackScenes[i];
+				track.trackName = t;
+				track.requiredDifficulty = (Difficulty)i;
+				track.locked = Label(button.gameObject, "Lock", "Locked", false).gameObject;
+				track.trackIcon = Add<TweenRotation>(Obj("Icon", button.gameObject));
+				return button;
+			}).ToList();
+			UIButton random = Button(grid, "Random", Tracks.Length);
+			var pick = Add<TrackSelector>(random.gameObject);
+			pick.random = true;
+			pick.locked = Label(random.gameObject, "Lock", "Locked", false).gameObject;
+			pick.trackIcon = Add<TweenRotation>(Obj("Icon", random.gameObject));
+			tracks.Add(random);
+			Menu(grid, false, carSelect, new[] { laps });
+
+			var config = Add<TrackConfiguration>(laps);
+			config.aiValues = new System.Collections.Generic.List<string> { "No", "Easy", "Normal", "Hard", "Very Hard", "Speedy" };
+			config.aiLabel = Label(laps, "AI");
+			config.allowedLaps = new System.Collections.Generic.List<int> { 1, 2, 3, 4, 5 };
+			config.lapsLabel = Label(laps, "Laps");
+			config.cursor = Obj("Cursor", laps);
+			Sprite(config.cursor, "Left", "arrowLeft");
+			Sprite(config.cursor, "Right", "arrowRight");
+			config.trackIcons = Enumerable.Range(0, 24).Select(i => Sprite(laps, "TrackIcon" + i, "track" + i).gameObject).ToArray();
+			Label(laps, "Hint", "LEFT/RIGHT: laps   PLUS: race   B: back");
+			Menu(laps, false, grid, new GameObject[0]);
+
+			var board = Add<WinsLeaderBoard>(wins);
+			GameObject[] rows = Enumerable.Range(0, 4).Select(i => Obj("Row" + i, wins)).ToArray();
+			board.names = rows.Select(r => Label(r, "Name")).ToArray();
+			board.wins = rows.Select(r => Label(r, "Points")).ToArray();
+			board.variation = rows.Select(r => Label(r, "Won")).ToArray();
+			Menu(wins, false, carSelect, new[] { grid });
 		}
 
 		/// <summary>The standings table of a championship: ten rows of number, name, points and points won.</summary>

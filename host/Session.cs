@@ -95,7 +95,19 @@ namespace Host
 			foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeInHierarchy).ToList())
 				Describe(root.transform, 0, text);
 			foreach (string line in GUI.Lines) text.Append("  gui: ").Append(line).Append('\n');
-			return text.ToString().TrimEnd();
+			// Rows of the same sprite (a garage's level slots) print as one line with their count.
+			var lines = new List<string>();
+			foreach (string line in text.ToString().TrimEnd().Split('\n'))
+			{
+				if (lines.Count > 0 && (lines[lines.Count - 1] == line || lines[lines.Count - 1].StartsWith(line + " x")) && line.Contains("(sprite "))
+				{
+					string last = lines[lines.Count - 1];
+					int n = last == line ? 1 : int.Parse(last.Substring(line.Length + 2));
+					lines[lines.Count - 1] = line + " x" + (n + 1);
+				}
+				else lines.Add(line);
+			}
+			return string.Join("\n", lines);
 		}
 
 		static void Describe(Transform t, int depth, StringBuilder text)

@@ -450,7 +450,7 @@ public class PlayerProgression {
             }
             else {
                 string filePath = Application.persistentDataPath + "/savegame.bin";
-                FileStream stream = new FileStream(filePath, FileMode.OpenOrCreate);
+                FileStream stream = new FileStream(filePath, FileMode.Create);
                 byte[] saveData = PlayerPrefsHelper.rawData;
                 stream.Write(saveData, 0, saveData.Length);
                 stream.Close();

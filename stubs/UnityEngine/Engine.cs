@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string pendingScene;
+		internal static int run;
 
 		/// <summary>Builds the objects of the named scene; the host sets it.</summary>
 		public static Action<string> SceneBuilder;
@@ -172,6 +173,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject o in objects.ToList()) DestroyNow(o);
+			run++;
 			objects.Clear(); invokes.Clear(); awake.Clear(); started.Clear(); doomed.Clear();
 			pendingScene = null; LoadedScene = "";
 			Time.Reset();

@@ -11,7 +11,10 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		internal bool destroyed;
+		bool _destroyed;
+		readonly int run = Engine.run;
+		/// <summary>Destroyed, or left from an earlier run of the program (Engine.Reset).</summary>
+		internal bool destroyed { get { return _destroyed || run != Engine.run; } set { _destroyed = value; } }
 
 		public virtual string name { get; set; }
 
