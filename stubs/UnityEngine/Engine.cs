@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static string pendingScene;
+		internal static int run;
 
 		/// <summary>Builds the objects of the named scene; the host sets it.</summary>
 		public static Action<string> SceneBuilder;
@@ -159,10 +160,20 @@ namespace UnityEngine
 		/// <summary>Loads a scene at once (the host's start).</summary>
 		public static void Load(string name) { pendingScene = name; LoadNow(); }
 
+		/// <summary>Makes an inactive object an asset to instantiate from (a prefab): it leaves the scene
+		/// and becomes active for its copies.</summary>
+		public static GameObject Prefab(GameObject o)
+		{
+			foreach (Transform t in o.GetComponentsInChildren<Transform>(true)) objects.Remove(t.gameObject);
+			o.SetActiveQuiet();
+			return o;
+		}
+
 		/// <summary>Forgets every object and setting: a fresh start of the program.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject o in objects.ToList()) DestroyNow(o);
+			run++;
 			objects.Clear(); invokes.Clear(); awake.Clear(); started.Clear(); doomed.Clear();
 			pendingScene = null; LoadedScene = "";
 			Time.Reset();
