@@ -32,6 +32,9 @@ namespace Host
 			var race = Add<Race_Manager>(manager);
 			race.TimerCountdownFrom = 3;
 			race.RaceLaps = gameManager.Laps;
+			race.LapLength = 2000;
+			// The countdown begins once the intro camera has flown in and faded to the rig.
+			race.CountdownDelay = 3.5f;
 			Add<Race_Audio>(manager);
 			Add<F1RaceMusicManager>(manager);
 			if (players == 2) Add<RaceUI_SplitScreen>(manager);
@@ -72,7 +75,7 @@ namespace Host
 			gameplay.SetActive(true);
 
 			GameObject rig = CameraRigObject(players);
-			GameObject hud = Hud();
+			Hud(rig);
 			GameObject ui = GameplayUI();
 			GameObject intro = Obj("IntroCamera", null, false);
 			Add<Camera>(intro);
@@ -86,8 +89,6 @@ namespace Host
 			fly.rotationCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 			fly.fade = Fade(intro);
 			fly.cameraRig = rig;
-			Label(intro, "Intro", "Intro: " + gameManager.StageName);
-			hud.SetActive(true);
 			ui.SetActive(true);
 			intro.SetActive(true);
 		}
@@ -317,11 +318,11 @@ namespace Host
 			return o;
 		}
 
-		/// <summary>The shared HUD: the countdown, the race clock, every racer's lap counter and the
-		/// time-trial lap times; it fades in with the minimap.</summary>
-		static GameObject Hud()
+		/// <summary>The shared HUD on the rig: the countdown, the race clock, every racer's lap counter
+		/// and the time-trial lap times; it fades in with the minimap.</summary>
+		static void Hud(GameObject rig)
 		{
-			GameObject o = Obj("HUD", null, false);
+			GameObject o = Obj("HUD", rig);
 			Add<UIPanel>(o);
 			Add<F1TweenFade>(o).mapMaterial = Obj("Map", o);
 			Add<MeshRenderer>(o.transform.Find("Map").gameObject);
@@ -350,7 +351,6 @@ namespace Host
 			foreach (UILabel best in count.timeTrialLaps.bestLabels) best.gameObject.SetActive(false);
 			count.timeTrialLaps.bestColor = new Color32(0, 255, 0, 255);
 			count.timeTrialLaps.worseColor = new Color32(255, 0, 0, 255);
-			return o;
 		}
 
 		/// <summary>The race's menus: the track info, the Off-TV hint, the pause and confirm menus, the
@@ -388,7 +388,7 @@ namespace Host
 			Label(ui.confirmMenu, "Question", "Are you sure?");
 			ui.confirmButtons = new[] { MenuButton(ui.confirmMenu, "Yes", 0, ui.YesButton), MenuButton(ui.confirmMenu, "No", 1, ui.NoButton) };
 
-			ui.endPanel = Obj("Results", o);
+			ui.endPanel = Obj("Results", o, false);
 			Add<UIPanel>(ui.endPanel);
 			Add<TweenPosition>(ui.endPanel).delay = 1;
 			Add<TweenAlpha>(ui.endPanel);

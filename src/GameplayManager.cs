@@ -27,7 +27,6 @@ public class GameplayManager : MonoBehaviour {
 		gameManager = GameManager.Instance;
 		raceManager = FindObjectOfType<Race_Manager>();
 		uiManager = FindObjectOfType<GameplayUIManager>();
-		countLap = FindObjectOfType<CountLap>();
 		cars = FindObjectsOfType<CarController>();
 		laps = new int[cars.Length];
 		reported = new bool[cars.Length];
@@ -39,9 +38,10 @@ public class GameplayManager : MonoBehaviour {
 		if (!raceManager.IsRaceStarted) {
 			return;
 		}
-		// The lap clock counts the first lap from the start.
+		// The lap clock, on the HUD the intro shows, counts the first lap from the start.
 		if (!started) {
 			started = true;
+			countLap = FindObjectOfType<CountLap>();
 			countLap.SetFinalTemp();
 		}
 

@@ -1017,6 +1017,7 @@ public class GameplayUIManager : MonoBehaviour {
   void ShowConfirmMenu () {
     pauseMenu.SetActive(false);
     confirmMenu.SetActive(true);
+    confirmCursor = 0;
     confirmButtons[0].SendMessage("OnHover", true);
   }
 
