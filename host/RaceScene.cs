@@ -15,12 +15,13 @@ namespace Host
 		public const int GroundLayer = 9;
 		/// <summary>Points per finishing place.</summary>
 		public static readonly int[] Points = { 25, 18, 15, 12, 10, 8, 6, 4, 2, 1 };
-		/// <summary>Where the grass patch lies beside the track: a car there runs on grass.</summary>
-		public static readonly Vector3 Grass = new Vector3(60, 0, 0);
+		/// <summary>The height of the grass beside and below the track: a car that leaves the road
+		/// lands on it.</summary>
+		public const float Grass = -1;
 
 		/// <summary>A race scene: each cup track scene and "Track_Training". The players' cars (tag
-		/// "Player", numbers 1..Players), then the AI cars up to ten when GameManager.IncludeIA, on a
-		/// road with a grass patch beside it; the race manager, the HUD, the cameras (intro, then the
+		/// "Player", numbers 1..Players), then the AI cars up to ten when GameManager.IncludeIA, on the
+		/// road with the grass below it; the race manager, the HUD, the cameras (intro, then the
 		/// split-screen rig) and the results and pause menus.</summary>
 		static void Race(string scene)
 		{
@@ -41,7 +42,7 @@ namespace Host
 
 			GameObject track = Obj("Track", null, false);
 			Ground(track, "Road", "Material_Road", new Vector3(0, -0.5f, 0), new Vector3(4000, 1, 4000));
-			Ground(track, "Grass", "Material_Grass", Grass + new Vector3(0, -0.4f, 0), new Vector3(20, 1, 20));
+			Ground(track, "Grass", "Material_Grass", new Vector3(0, Grass - 0.5f, 0), new Vector3(4000, 1, 4000));
 			string[] surfaces = { "Road", "Grass", "Snow", "Sand", "Glass" };
 			foreach (string surface in surfaces)
 			{
@@ -49,10 +50,14 @@ namespace Host
 				if (surface == "Road") Add<RGKCar_Skidmarks>(Obj("Skidmarks", marks));
 			}
 			GameObject waypoints = Obj("_WayPoints", track);
+			float radius = race.LapLength / (2 * Mathf.PI);
 			for (int i = 0; i < 8; i++)
 			{
+				// Along the lap, which circles from the start line heading +z.
 				var point = Add<F1WayPoint>(Obj("WayPoint" + i, waypoints));
-				point.transform.localPosition = new Vector3(0, 0, i * 100);
+				float angle = i * Mathf.PI / 4;
+				point.transform.localPosition = new Vector3(radius - radius * Mathf.Cos(angle), 0, radius * Mathf.Sin(angle));
+				point.transform.localRotation = Quaternion.Euler(0, angle * Mathf.Rad2Deg, 0);
 				point.position = (F1WayPoint.WayPointPosition)(i % 3);
 				point.distance = 3;
 			}
