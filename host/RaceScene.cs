@@ -34,8 +34,8 @@ namespace Host
 			race.TimerCountdownFrom = 3;
 			race.RaceLaps = gameManager.Laps;
 			race.LapLength = 2000;
-			// The countdown begins once the intro camera has flown in and faded to the rig.
-			race.CountdownDelay = 3.5f;
+			// The countdown begins once the intro camera has flown in and the HUD has faded in.
+			race.CountdownDelay = 5;
 			Add<Race_Audio>(manager);
 			Add<F1RaceMusicManager>(manager);
 			if (players == 2) Add<RaceUI_SplitScreen>(manager);
