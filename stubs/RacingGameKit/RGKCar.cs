@@ -76,14 +76,14 @@ namespace RacingGameKit.RGKCar
 		internal void Drive(float dt)
 		{
 			RGKCar_Setup setup = GetComponent<RGKCar_Setup>();
-			RGKCar_EngineData e = setup != null ? setup.EngineData : FullEngine, fe = FullEngine;
-			RGKCar_WheelData w = setup != null ? setup.WheelData : FullWheels, fw = FullWheels;
-			float gearing = Part(fe.GearFinalRatio, e.GearFinalRatio);
-			float power = Part(e.EngineMaxTorque, fe.EngineMaxTorque);
+			RGKCar_EngineData e = setup?.EngineData ?? FullEngine;
+			RGKCar_WheelData w = setup?.WheelData ?? FullWheels, f = FullWheels;
+			float gearing = Part(FullEngine.GearFinalRatio, e.GearFinalRatio);
+			float power = Part(e.EngineMaxTorque, FullEngine.EngineMaxTorque);
 			float grip = Part(w.FrontWheelGrip + w.FrontWheelSideGrip + w.RearWheelGrip + w.RearWheelSideGrip,
-				fw.FrontWheelGrip + fw.FrontWheelSideGrip + fw.RearWheelGrip + fw.RearWheelSideGrip);
-			float brakes = Part(w.FrontBrakeTorque + w.RearBrakeTorque, fw.FrontBrakeTorque + fw.RearBrakeTorque);
-			float nitro = Part(setup != null ? setup.Nitro.ForceAdd : FullNitro.ForceAdd, FullNitro.ForceAdd);
+				f.FrontWheelGrip + f.FrontWheelSideGrip + f.RearWheelGrip + f.RearWheelSideGrip);
+			float brakes = Part(w.FrontBrakeTorque + w.RearBrakeTorque, f.FrontBrakeTorque + f.RearBrakeTorque);
+			float nitro = Part((setup?.Nitro ?? FullNitro).ForceAdd, FullNitro.ForceAdd);
 			float top = MaxSpeedKM * gearing * (0.85f + 0.15f * power) * (0.8f + 0.15f * grip + 0.05f * brakes) * (0.95f + 0.05f * nitro);
 
 			float target = brake > 0 ? 0 : top * Mathf.Clamp01(throttle);
