@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
-using WiiUNexPlugin;
+using static WiiUNexPlugin;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using WiiUNexPlugin;
+using static WiiUNexPlugin;
 using System.Text;
 
 public class WUNA_Ranking : WUNC_Core

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using WiiUNexPlugin;
+using static WiiUNexPlugin;
 
 
 
