@@ -50,12 +50,10 @@ public partial class WiiUNexPlugin
         if (param.Length > 0) {
             pool = Util_UnmanagedManager.AllocHGlobal(size * param.Length, true);
         }
-        // Pointer arithmetic goes through ToInt32, which holds only where addresses fit in 32
-        // bits.
-        IntPtr work = new IntPtr(pool.ToInt32());
+        IntPtr work = pool;
         for (Int32 i = 0; i < param.Length; ++i) {
             Marshal.StructureToPtr(param[i], work, false);
-            work = new IntPtr(work.ToInt32() + size);
+            work = work + size;
         }
 		return pool;
 	}
@@ -145,7 +143,7 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_ISABLELOGINDATACACHE:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_ISUPDATABLESELECTIONPRIORITY:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_TRANSPORT_IS_SENDTARGET:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
 					// The native side reports booleans as a 32-bit integer; only exactly 1 counts
 					// as true, and any other nonzero value reads as false.
@@ -155,7 +153,7 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_JOIN:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_JOINRANDOM:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = Marshal.ReadInt32(res.pParam1);
                 }
@@ -169,7 +167,7 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_TRANSPORT_GET_THROUGHPUTLIMIT:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_TRANSPORT_GET_SENDPROGRESS:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SYNC_CALC_PACKET:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
 					// Read as signed and reinterpreted, so a native value of 0xFFFFFFFF becomes
 					// 4294967295 rather than -1.
@@ -181,7 +179,7 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_POSTOBJECT:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_ACQUIRENEXUNIQUEID:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SUBSCRIBER_POSTCONTENT:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     // Read as signed and reinterpreted as unsigned; IDs with the top bit set keep
                     // their bit pattern.
@@ -190,7 +188,7 @@ public partial class WiiUNexPlugin
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETGAMESERVERTIME:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATETIME(res.pParam1);
                 }
@@ -198,21 +196,21 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RATEOBJECT:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETRATING:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATASTORERATINGINFO(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETPERSISTENCEINFO:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATASTOREPERSISTENCEINFO(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETPASSWORDINFO:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATASTOREPASSWORDINFO(res.pParam1);
                 }
@@ -221,7 +219,7 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETOBJECT:
                 // For GETOBJECT, param1 is the data and param2 points to its byte count; both must
                 // be present. A size of 0 leaves param1 unset instead of giving an empty array.
-                if (res.pParam1.ToInt32() != 0 && res.pParam2.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero && res.pParam2 != IntPtr.Zero)
                 {
                     UInt32 size = (UInt32)Marshal.ReadInt32(res.pParam2);
                     if (size > 0)
@@ -237,14 +235,14 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SEARCHOBJECT:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SEARCHOBJECTLIGHT:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATASTORESEARCHRESULT(res.pParam1);
                 }
 				break;
 
 			case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETMETA:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_DATASTOREMETAINFO(res.pParam1);
                 }
@@ -255,7 +253,7 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_DELETEOBJECT_DATALIST:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_CHANGEMETA_DATALIST:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RESETRATING_DATALIST:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
                     asyncArg.param1 = DataStore_ExchangeResults(res.pParam1);
             	}
@@ -263,72 +261,72 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RATEOBJECT_DATALIST:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RATEOBJECTSWITHPOSTING:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
             		// For these list kinds param1 holds the data and param2 holds the per-item
             		// DataStore results; each is converted independently, so either may be
             		// missing.
             		asyncArg.param1 = DataStore_ExchangeRatingInfoList(res.pParam1);
             	}
-            	if (res.pParam2.ToInt32() != 0)
+            	if (res.pParam2 != IntPtr.Zero)
             	{
                     asyncArg.param2 = DataStore_ExchangeResults(res.pParam2);
             	}
             	break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETPERSISTENCEINFO_DATALIST:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
             		asyncArg.param1 = DataStore_ExchangePersistenceInfoList(res.pParam1);
             	}
-            	if (res.pParam2.ToInt32() != 0)
+            	if (res.pParam2 != IntPtr.Zero)
             	{
                     asyncArg.param2 = DataStore_ExchangeResults(res.pParam2);
             	}
             	break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETPASSWORDINFO_DATALIST:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
             		asyncArg.param1 = DataStore_ExchangePasswordInfoList(res.pParam1);
             	}
-            	if (res.pParam2.ToInt32() != 0)
+            	if (res.pParam2 != IntPtr.Zero)
             	{
                     asyncArg.param2 = DataStore_ExchangeResults(res.pParam2);
             	}
             	break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETMETA_DATALIST:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
             		asyncArg.param1 = DataStore_ExchangeMetaInfoList(res.pParam1);
             	}
-            	if (res.pParam2.ToInt32() != 0)
+            	if (res.pParam2 != IntPtr.Zero)
             	{
                     asyncArg.param2 = DataStore_ExchangeResults(res.pParam2);
             	}
             	break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETRATING_DATALIST:
-            	if (res.pParam1.ToInt32() != 0)
+            	if (res.pParam1 != IntPtr.Zero)
             	{
             		asyncArg.param1 = DataStore_ExchangeRatingInfosList(res.pParam1);
             	}
-            	if (res.pParam2.ToInt32() != 0)
+            	if (res.pParam2 != IntPtr.Zero)
             	{
                     asyncArg.param2 = DataStore_ExchangeResults(res.pParam2);
             	}
             	break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETSTATS:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_RANKINGSTATS(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETCOMMONDATA:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     List<Byte> list = new List<Byte>();
                     new CppArray(res.pParam1).ToList<Byte>(ref list);
@@ -339,21 +337,21 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETRANKING:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETRANKINGBYPIDLIST:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETRANKINGBYUIDLIST:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_RANKINGRESULT(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_GETCACHEDTOPXRANKINGS:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = Ranking_ExchangeRankingCacheResults(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RANKING2_GETCOMMONDATA:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_RANKING2COMMONDATA(res.pParam1);
                 }
@@ -361,21 +359,21 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RANKING2_GETRANKING:
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RANKING2_GETRANKINGBYLISTPARAM:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_RANKING2INFO(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_RANKING2_GETCATEGORYSETTING:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUNP_RANKING2CATEGORYSETTING(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SUBSCRIBER_GETCONTENTS:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = Subscriber_ExchangeSubscriberContentsList(res.pParam1);
                 }
@@ -383,14 +381,14 @@ public partial class WiiUNexPlugin
 
 
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_TRANSPORT_GET_CURRENT_TRANSFERSETTING:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = new WUPP_TRANSPORT_TRANSFERSETTING(res.pParam1);
                 }
                 break;
 
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_BROWSE:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = Session_ExchangeSessionInfoList(res.pParam1);
                 }
@@ -398,7 +396,7 @@ public partial class WiiUNexPlugin
 
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_GENERATE_SYSTEMPASSWORD:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_GET_SYSTEMPASSWORD:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = Session_ExchangeGeneratedSystemPassword(res.pParam1);
                 }
@@ -407,11 +405,11 @@ public partial class WiiUNexPlugin
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_CLONE_TRYLOCK:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_CLONE_UNLOCK:
             case WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_CLONE_GET_LOCKSTATUS:
-                if (res.pParam1.ToInt32() != 0)
+                if (res.pParam1 != IntPtr.Zero)
                 {
                     asyncArg.param1 = (UInt32)Marshal.ReadInt32(res.pParam1);
                 }
-                if (res.pParam2.ToInt32() != 0)
+                if (res.pParam2 != IntPtr.Zero)
                 {
                     // param2 of the clone lock kinds is kept signed, while param1 is unsigned.
                     asyncArg.param2 = Marshal.ReadInt32(res.pParam2);

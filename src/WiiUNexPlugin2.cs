@@ -120,13 +120,11 @@ public struct CppArray
                 useptr.Add( cppParam.ptr);
             }
 
-            // ToInt32 arithmetic truncates on 64-bit pointers, so this relies on the 32-bit
-            // address space the 8-byte layout already assumes.
-            IntPtr ptr = new IntPtr( cppParam.ptr.ToInt32());
+            IntPtr ptr = cppParam.ptr;
             for (int i = 0; i < param.Count; i++)
             {
 				Marshal.StructureToPtr(param[i], ptr, false);
-                ptr = new IntPtr( ptr.ToInt32() + size);
+                ptr = ptr + size;
             }
         }
         
