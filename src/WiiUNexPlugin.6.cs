@@ -85,6 +85,7 @@ public partial class WiiUNexPlugin
         SELECTION_METHOD_RANDOM = 0,
         SELECTION_METHOD_BROADEN_RANGE_WITH_SELECTION_PRIORITY = 1,
         SELECTION_METHOD_SCORE_BASED = 2,
+        SESSIONSELECTIONMETHOD_NONE = SELECTION_METHOD_RANDOM,
     }
 
     /// <summary>
@@ -116,6 +117,7 @@ public partial class WiiUNexPlugin
     {
         SESSION_TYPE_ANYBODY = 0,
         SESSION_TYPE_FRIEND = 1,
+        SESSIONTYPE_NONE = SESSION_TYPE_ANYBODY,
     }
 
     /// <summary>
