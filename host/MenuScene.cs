@@ -135,7 +135,7 @@ namespace Host
 			GameObject choose = Obj("Choose", setup), confirm = Obj("Confirm", setup, false);
 			UIButton carryOn = Button(choose, "Continue", 0), fresh = Button(choose, "New", 1);
 			var load = Add<F1DisableLoadMenu>(carryOn.gameObject);
-			load.label = carryOn.GetComponentInChildren<UILabel>();
+			load.label = carryOn.GetComponentInChildren<UILabel>(true);
 			Label(confirm, "Question", "A season is in progress. Start a new one? (A: yes, B: no)");
 			var players1 = Label(setup, "OnePlayer", "1 Player");
 			var players2 = Label(setup, "TwoPlayers", "2 Players");

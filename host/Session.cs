@@ -116,11 +116,15 @@ namespace Host
 			string indent = new string(' ', depth * 2);
 			if (t.GetComponent<MenuBehaviour>() != null) text.Append(indent).Append("[").Append(t.name).Append("]\n");
 			var label = t.GetComponent<UILabel>();
-			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) text.Append(indent).Append(t.name).Append(": ").Append(label.text).Append('\n');
+			var caption = t.name == "Label" && t.parent != null ? t.parent.GetComponent<UIButton>() : null;
+			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+				text.Append(indent).Append(caption == null ? t.name + ": " : caption.state == UIButtonColor.State.Hover ? "> " : "  ").Append(label.text).Append('\n');
 			var sprite = t.GetComponent<UISprite>();
 			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(indent).Append(t.name).Append(" (sprite ").Append(sprite.spriteName).Append(")\n");
+			var bar = t.GetComponent<UIProgressBar>();
+			if (bar != null) text.Append(indent).Append(t.parent.name).Append(" slider: ").Append(bar.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append('\n');
 			var button = t.GetComponent<UIButton>();
-			if (button != null && button.state == UIButtonColor.State.Hover) text.Append(indent).Append("> ").Append(t.name).Append('\n');
+			if (button != null && button.state == UIButtonColor.State.Hover && t.Find("Label") == null) text.Append(indent).Append("> ").Append(t.name).Append('\n');
 			foreach (Transform child in t) Describe(child, depth + (t.GetComponent<MenuBehaviour>() != null ? 1 : 0), text);
 		}
 	}

@@ -316,12 +316,12 @@ public class F1ChampionshipSetup : MonoBehaviour {
         gameMaster.championshipSession = 1;
         // Car upgrades go back to zero points and 1.0 multipliers for the new season.
         gameMaster.saveCarPoints = 0;
-        gameMaster.saveCarMaxSpeed = 1f;
-        gameMaster.saveCarAcceleration = 1f;
-        gameMaster.saveCarBrake = 1f;
-        gameMaster.saveCarKers = 1f;
-        gameMaster.saveCarDrag = 1f;
-        gameMaster.saveCarTraction = 1f;
+        gameMaster.saveCarMaxSpeed = 1;
+        gameMaster.saveCarAcceleration = 1;
+        gameMaster.saveCarBrake = 1;
+        gameMaster.saveCarKers = 1;
+        gameMaster.saveCarDrag = 1;
+        gameMaster.saveCarTraction = 1;
         // StageName is read while ActualTrack is 0, so it names the first track.
         gameManager.StageName = gameManager.Cup.ActualTrackName;
 
@@ -353,19 +353,19 @@ public class F1ChampionshipSetup : MonoBehaviour {
         gameManager.Cup.ActualTrack = 0;
         gameMaster.championshipSession1 = 1;
         gameMaster.saveCarPoints1 = 0;
-        gameMaster.saveCarMaxSpeed1 = 1f;
-        gameMaster.saveCarAcceleration1 = 1f;
-        gameMaster.saveCarBrake1 = 1f;
-        gameMaster.saveCarKers1 = 1f;
-        gameMaster.saveCarDrag1 = 1f;
-        gameMaster.saveCarTraction1 = 1f;
+        gameMaster.saveCarMaxSpeed1 = 1;
+        gameMaster.saveCarAcceleration1 = 1;
+        gameMaster.saveCarBrake1 = 1;
+        gameMaster.saveCarKers1 = 1;
+        gameMaster.saveCarDrag1 = 1;
+        gameMaster.saveCarTraction1 = 1;
         gameMaster.saveCarPoints2 = 0;
-        gameMaster.saveCarMaxSpeed2 = 1f;
-        gameMaster.saveCarAcceleration2 = 1f;
-        gameMaster.saveCarBrake2 = 1f;
-        gameMaster.saveCarKers2 = 1f;
-        gameMaster.saveCarDrag2 = 1f;
-        gameMaster.saveCarTraction2 = 1f;
+        gameMaster.saveCarMaxSpeed2 = 1;
+        gameMaster.saveCarAcceleration2 = 1;
+        gameMaster.saveCarBrake2 = 1;
+        gameMaster.saveCarKers2 = 1;
+        gameMaster.saveCarDrag2 = 1;
+        gameMaster.saveCarTraction2 = 1;
         gameManager.StageName = gameManager.Cup.ActualTrackName;
 
         Debug.Log(gameManager.Cup.ActualTrackName);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using UnityEngine.UI;
 using RacingGameKit;
 
 public class GameplayUIManager : MonoBehaviour {

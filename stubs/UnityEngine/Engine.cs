@@ -112,7 +112,8 @@ namespace UnityEngine
 
 		static void Each(string message)
 		{
-			foreach (Behaviour b in Running()) if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Send(b, message, null, false);
+			foreach (Behaviour b in Running().ToList())
+				if (started.Contains(b) && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Send(b, message, null, false);
 		}
 
 		/// <summary>Runs one frame of the game.</summary>

@@ -96,8 +96,6 @@ namespace UnityEngine.Events
 	public class UnityEvent { }
 }
 
-namespace UnityEngine.UI { }
-
 namespace Extensions
 {
 	using UnityEngine;
