@@ -4,16 +4,16 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Starts races as the menus launch them: the session the menu leaves in GameManager, then the
-	/// track scene (through its name, as the loading scene loads it).</summary>
+	/// <summary>Starts races: a GP from the menus, other races as the menus leave them in GameManager
+	/// and then the track scene (by its name, as the loading scene loads it).</summary>
 	public static class Races
 	{
-		/// <summary>The first GP of the F1 cup for one player, as a new season starts it.</summary>
+		/// <summary>The first GP of a new F1 season for one player, launched from the season hub; it
+		/// returns once the track scene has loaded.</summary>
 		public static void GrandPrix(Play play)
 		{
-			GameManager.Instance.Cup = Object.FindObjectOfType<CupManager>();
-			GameManager.Instance.AssignController(1, new PlayerInput(true, 2));
-			Engine.Load(GameManager.Instance.NextScene);
+			play.Do("A", "A", "A", "A", "PLUS");
+			for (int frame = 0; frame < 900 && Application.loadedLevelName != "F1_USA"; frame++) Engine.Step();
 		}
 
 		/// <summary>A local multiplayer race for two players on one track, without AI cars.</summary>
