@@ -43,12 +43,9 @@ namespace Host
 			GameObject track = Obj("Track", null, false);
 			Ground(track, "Road", "Material_Road", new Vector3(0, -0.5f, 0), new Vector3(4000, 1, 4000));
 			Ground(track, "Grass", "Material_Grass", new Vector3(0, Grass - 0.5f, 0), new Vector3(4000, 1, 4000));
-			string[] surfaces = { "Road", "Grass", "Snow", "Sand", "Glass" };
-			foreach (string surface in surfaces)
-			{
-				GameObject marks = Obj("Skidmarks " + surface, track);
-				if (surface == "Road") Add<RGKCar_Skidmarks>(Obj("Skidmarks", marks));
-			}
+			// The objects each surface's skidmarks go to; the road's holds the skid effect.
+			foreach (string surface in new[] { "Road", "Grass", "Snow", "Sand", "Glass" }) Obj("Skidmarks " + surface, track);
+			Add<RGKCar_Skidmarks>(Obj("Skidmarks", track.transform.Find("Skidmarks Road").gameObject));
 			GameObject waypoints = Obj("_WayPoints", track);
 			float radius = race.LapLength / (2 * Mathf.PI);
 			for (int i = 0; i < 8; i++)
@@ -79,7 +76,7 @@ namespace Host
 			SoundBank(Obj("SoundBank", gameplay));
 			gameplay.SetActive(true);
 
-			GameObject rig = CameraRigObject(players);
+			GameObject rig = CameraRigObject();
 			Hud(rig);
 			GameObject ui = GameplayUI();
 			GameObject intro = Obj("IntroCamera", null, false);
@@ -112,7 +109,6 @@ namespace Host
 		{
 			GameObject car = Obj(n == 1 ? "Player" : (player ? "Player" : "AI") + n, null, false);
 			if (player) car.tag = "Player";
-			car.transform.position = new Vector3(n % 2 == 0 ? 2 : -2, 0, -5 * n);
 			Add<Rigidbody>(car);
 			Add<RGKCar_Setup>(car);
 			Add<RGKCar_Engine>(car);
@@ -279,7 +275,7 @@ namespace Host
 
 		/// <summary>The split-screen rig, off until the intro ends: four game cameras, a HUD per player
 		/// ("_UI0".."_UI3", shown by CameraRig for the players in the race) and two minimaps.</summary>
-		static GameObject CameraRigObject(int players)
+		static GameObject CameraRigObject()
 		{
 			GameObject o = Obj("CameraRig", null, false);
 			var rig = Add<CameraRig>(o);
