@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.UI;
 
 /**
  * @brief Session
@@ -830,7 +829,7 @@ public class WUNA_PiaSession : WUNC_Core
     /// <summary>
     /// Starts the session only if the plugin reports it is not started yet. It returns
     /// PIASESSION_STARTUP when startup was issued, PIASESSION_STARTUP_ERROR when the plugin call
-    /// failed, and INVALID when the session was already started.
+    /// failed, and SUCCESS when the session was already started.
     /// </summary>
     private ASYNCSTATE innerSessionStartUp( CORE_ARG coreArg )
     {
@@ -872,7 +871,7 @@ public class WUNA_PiaSession : WUNC_Core
             }
         }
         
-        return ASYNCSTATE.INVALID;
+        return ASYNCSTATE.SUCCESS;
     }
 
     /// <summary>
