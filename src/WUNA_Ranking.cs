@@ -992,8 +992,6 @@ public class WUNA_Ranking : WUNC_Core
 	{
 		if ( m_GetResultProgress == GETRANKING_PROGRESS.NONE )
 		{
-			// Becomes NOW even when GetRankAsync returns a failure, so a request that fails right
-			// away leaves the GUI stuck in NOW until ResetGUI.
 			m_GetResultProgress = GETRANKING_PROGRESS.NOW;
 			return GetRankAsync( getArg );
 		}
@@ -1321,7 +1319,7 @@ public class WUNA_Ranking : WUNC_Core
                         // before sending.
                         GetRankAsync((GETRANK_ARG)coreArg);
                     }
-                    else if (((GETRANK_ARG)coreArg).callback != null)
+                    else
                     {
                         WUNP_RANKINGRESULT result = new WUNP_RANKINGRESULT();
                         // Set to ERROR first and raised to SUCCESS only when the result was read,
@@ -1333,7 +1331,10 @@ public class WUNA_Ranking : WUNC_Core
                             m_RankResult = result;
                             m_GetResultProgress = GETRANKING_PROGRESS.SUCCESS;
                         }
-                        ((GETRANK_ARG)coreArg).callback(ret, assetResult, result);
+                        if (((GETRANK_ARG)coreArg).callback != null)
+                        {
+                            ((GETRANK_ARG)coreArg).callback(ret, assetResult, result);
+                        }
                     }
                     break;
                 }

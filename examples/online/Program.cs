@@ -6,6 +6,21 @@ using UnityEngine;
 using static WiiUNexPlugin;
 
 /// <summary>
+/// A caller's board: the ranking component draws the top list of a category with IMGUI.
+/// </summary>
+public class Board : MonoBehaviour
+{
+	public WUNA_Ranking ranking;
+	public WUNA_Ranking.GETRANK_ARG arg;
+	public WUNC_Core.ASYNCSTATE state;
+
+	void OnGUI()
+	{
+		state = ranking.RankingGUI(arg);
+	}
+}
+
+/// <summary>
 /// Drives the online library components as a caller would, against the plugin stand-in, and prints
 /// each result: DataStore, Subscriber, the ranking requests the game does not make, Ranking2, and
 /// a peer-to-peer session with clone and sync.
@@ -194,6 +209,14 @@ public static class Online
 		answer = null;
 		ranking.GetRankByPIDListAsync(byPid);
 		Wait("ranking of pid list", () => answer);
+
+		Board board = online.AddComponent<Board>();
+		board.ranking = ranking;
+		board.arg = new WUNA_Ranking.GETRANK_ARG();
+		board.arg.category = 3;
+		board.arg.param = order;
+		Wait("ranking board", () => board.state == WUNC_Core.ASYNCSTATE.RANKING_GUI_DISPLAY ? string.Join(" | ", GUI.Lines) : null);
+		UnityEngine.Object.Destroy(board);
 
 		var common = new WUNA_Ranking.UPLOADCOMMON_ARG();
 		common.param = new List<byte>(Encoding.Unicode.GetBytes("Driver"));
