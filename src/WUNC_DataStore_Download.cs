@@ -581,7 +581,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
     }
 
     //!	複数オブジェクトレーティングの取得 の Async
-    public delegate void GetRatingByDataListCB(bool ret, ASYNCRESULT asyncResult, List<WUNP_DATASTORERESULT> results, List<WUNP_DATASTORERATINGINFO> infoList);
+    public delegate void GetRatingByDataListCB(bool ret, ASYNCRESULT asyncResult, List<WUNP_DATASTORERESULT> results, List<List<WUNP_DATASTORERATINGINFO>> infoList);
     public class GETRATING_BYDATALIST_ARG : CORE_ARG
     {
         public List<ulong> dataIdList;
@@ -1282,10 +1282,10 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
                     else if (((GETRATING_BYDATALIST_ARG)coreArg).callback != null)
                     {
                         List<WUNP_DATASTORERESULT> results = new List<WUNP_DATASTORERESULT>();
-                        List<WUNP_DATASTORERATINGINFO> infoList = new List<WUNP_DATASTORERATINGINFO>();
+                        List<List<WUNP_DATASTORERATINGINFO>> infoList = new List<List<WUNP_DATASTORERATINGINFO>>();
                         if (ret)
                         {
-                            WiiUNexPlugin.DataStore_RateObjectByDataListResult(ref pluginResult, ref infoList, ref results);
+                            WiiUNexPlugin.DataStore_GetRatingByDataListResult(ref pluginResult, ref infoList, ref results);
                         }
                         ((GETRATING_BYDATALIST_ARG)coreArg).callback(ret, assetResult, results, infoList);
                     }

@@ -125,6 +125,13 @@ public static class Online
 			Wait("rate " + ids[0] + " with " + value, () => answer);
 		}
 
+		var ratings = new WUNC_DataStore_Download.GETRATING_BYDATALIST_ARG();
+		ratings.dataIdList = ids;
+		ratings.callback = (ret, r, results, infoList) => answer = ret ? string.Join("; ", infoList.Select((slots, i) => results[i].dataId + ": " + slots.Count + " rated slot(s)" + string.Concat(slots.Select(s => ", slot " + s.slot + " total " + s.totalValue)))) : Ok(ret, r);
+		answer = null;
+		download.GetRatingByDataListAsync(ratings);
+		Wait("ratings by list", () => answer);
+
 		var delete = new WUNC_DataStore_Download.DELETEDATA_ARG();
 		download.InitDeleteParam(ref delete.param);
 		delete.param.dataId = ids[1];
