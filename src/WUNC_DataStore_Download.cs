@@ -1011,7 +1011,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
 
     /// <summary>
     /// Appends params for children from index up to index plus num, clamped to the batch capacity.
-    /// index + num must be below the child count.
+    /// index + num must not exceed the child count.
     /// </summary>
     public bool GetGetMetaListParamIndex(ref List<WUNP_DATASTOREGETMETAPARAM> pGetMetaParamList, uint index, uint num)
     {
@@ -1032,13 +1032,13 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
         }
 
         // This check is implied by the index + num check below, since index is never negative.
-        if (num >= childObjList.Count)
+        if (num > childObjList.Count)
         {
             WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamIndex Child Object Count <= num");
             return false;
         }
 
-        if ((index + num) >= childObjList.Count)
+        if ((index + num) > childObjList.Count)
         {
             WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamIndex Child Object Count <= index + num");
             return false;

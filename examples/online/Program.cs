@@ -114,6 +114,26 @@ public static class Online
 		download.GetMetaAsync(meta);
 		Wait("meta of " + ids[0], () => answer);
 
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject child = new GameObject("Meta " + i);
+			child.transform.parent = online.transform;
+			child.AddComponent<WUNC_DataStore_Download>().m_DataListObject = true;
+		}
+		var metaList = new WUNC_DataStore_Download.GETMETA_BYLIST_ARG();
+		metaList.paramList = new List<WUNP_DATASTOREGETMETAPARAM>();
+		bool built = download.GetGetMetaListParamIndex(ref metaList.paramList, 0, 2);
+		for (int i = 0; i < metaList.paramList.Count; i++)
+		{
+			WUNP_DATASTOREGETMETAPARAM param = metaList.paramList[i];
+			param.dataId = ids[i];
+			metaList.paramList[i] = param;
+		}
+		metaList.callback = (ret, r, results, infos) => answer = ret ? string.Join(", ", infos.Select(m => m.dataId + " \"" + m.name + "\"")) : Ok(ret, r);
+		answer = built ? null : "params of the 2 children not built";
+		download.GetMetaByDataListAsync(metaList);
+		Wait("meta of both by children", () => answer);
+
 		foreach (int value in new[] { 4, 5 })
 		{
 			var rate = new WUNC_DataStore_Upload.RATING_ARG();
