@@ -232,10 +232,30 @@ public static class Online
 		byPid.category = 3;
 		byPid.param = order;
 		byPid.principalIdList = new List<uint> { WiiUNexPlugin.INVALID_PRINCIPALID, 1000001 };
-		byPid.callback = (ret, r, result) => answer = ret ? string.Join("; ", result.rankDataList.Select(d => d.order + ". " + d.principalId + " " + d.score)) : Ok(ret, r);
+		ulong uid = 0;
+		byPid.callback = (ret, r, result) => answer = ret ? string.Join("; ", result.rankDataList.Select(d => { uid = d.nexUniqueId; return d.order + ". pid " + d.principalId + " score " + d.score + " group0 " + d.group0; })) : Ok(ret, r);
 		answer = null;
 		ranking.GetRankByPIDListAsync(byPid);
 		Wait("ranking of pid list", () => answer);
+
+		var attributes = new WUNA_Ranking.CHANGE_ATTRIBUTE_ARG();
+		attributes.category = 3;
+		attributes.param.changeMask = 1;
+		attributes.param.group0 = 7;
+		attributes.callback = (ret, r) => answer = Ok(ret, r);
+		answer = null;
+		ranking.ChangeAttributesAsync(attributes);
+		Wait("change group0 to 7", () => answer);
+
+		var byUid = new WUNA_Ranking.GETRANK_BYUIDLIST_ARG();
+		byUid.category = 3;
+		byUid.param = order;
+		byUid.uniqueIdUseCurrentLogin = true;
+		byUid.nexUniqueIdList = new List<ulong> { uid };
+		byUid.callback = (ret, r, result) => answer = ret ? string.Join("; ", result.rankDataList.Select(d => d.order + ". uid " + d.nexUniqueId.ToString("x") + " score " + d.score + " group0 " + d.group0)) : Ok(ret, r);
+		answer = null;
+		ranking.GetRankByUIDListAsync(byUid);
+		Wait("ranking of uid list", () => answer);
 
 		Board board = online.AddComponent<Board>();
 		board.ranking = ranking;
@@ -253,6 +273,14 @@ public static class Online
 		Wait("upload common data", () => answer);
 		var getCommon = new WUNA_Ranking.GETCOMMON_ARG();
 		getCommon.callback = (ret, r, data) => answer = ret ? "\"" + Encoding.Unicode.GetString(data.ToArray()) + "\"" : Ok(ret, r);
+		answer = null;
+		ranking.GetCommonAsync(getCommon);
+		Wait("get common data", () => answer);
+		var deleteCommon = new WUNA_Ranking.DELETECOMMON_ARG();
+		deleteCommon.callback = (ret, r) => answer = Ok(ret, r);
+		answer = null;
+		ranking.DeleteCommonAsync(deleteCommon);
+		Wait("delete common data", () => answer);
 		answer = null;
 		ranking.GetCommonAsync(getCommon);
 		Wait("get common data", () => answer);
@@ -301,6 +329,30 @@ public static class Online
 			WUNP_RANKING2INFO info = new WUNP_RANKING2INFO();
 			Ranking2_GetRankingResult(ref result, ref info);
 			return string.Join("; ", info.rankDataList.Select(d => d.rank + ". " + d.commonData.userName + " " + d.score));
+		});
+		result = null;
+		WiiUNexPlugin.Ranking2_GetCommonDataAsync(ref asyncId);
+		AddNexResultCallback(asyncId, keep);
+		Wait("get common data", () =>
+		{
+			if (result == null) return null;
+			WUNP_RANKING2COMMONDATA data = new WUNP_RANKING2COMMONDATA();
+			Ranking2_GetCommonDataResult(ref result, ref data);
+			return "\"" + data.userName + "\"";
+		});
+		WUNP_RANKING2GETBYLISTPARAM byList2 = new WUNP_RANKING2GETBYLISTPARAM();
+		byList2.category = 5;
+		byList2.length = 10;
+		List<uint> pids = new List<uint> { 1, 1000001 };
+		result = null;
+		WiiUNexPlugin.Ranking2_GetRankingByListAsync(ref asyncId, ref byList2, ref pids);
+		AddNexResultCallback(asyncId, keep);
+		Wait("ranking of pid list", () =>
+		{
+			if (result == null) return null;
+			WUNP_RANKING2INFO info = new WUNP_RANKING2INFO();
+			Ranking2_GetRankingByListResult(ref result, ref info);
+			return string.Join("; ", info.rankDataList.Select(d => d.rank + ". pid " + d.principalId + " " + d.score));
 		});
 		result = null;
 		WiiUNexPlugin.Ranking2_GetCategorySettingAsync(ref asyncId, 5);
