@@ -89,7 +89,7 @@ namespace Tests
 		public void MoreThanFifteenRankingRequestsInFiveMinutesAreLogged()
 		{
 			var ranking = online.AddComponent<WUNA_Ranking>();
-			Engine.Run(301);
+			Engine.Run(400);
 			var log = new StringWriter();
 			Debug.Out = log;
 			try
