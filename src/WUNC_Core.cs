@@ -146,7 +146,7 @@ public class WUNC_Core : MonoBehaviour
 
 	private static NEXSTATE s_NexState = NEXSTATE.NONE;
 	private static List<KeyValuePair<WUNC_Core, CORE_ARG>> s_WaitLoginList = new List<KeyValuePair<WUNC_Core, CORE_ARG>>();
-	private static WUNC_Core s_Poller;
+	private static int s_PollFrame = -1;
 	private static uint s_Pid;
 	private static ulong s_Uid;
 	private static List<KeyValuePair<ulong, List<WiiUNexPlugin.SessionEventType>>> s_StationInfoList = new List<KeyValuePair<ulong, List<WiiUNexPlugin.SessionEventType>>>();
@@ -166,18 +166,15 @@ public class WUNC_Core : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One component polls the plugin for all of them, once each frame.
+	/// The first component updated in a frame polls the plugin for all of them.
 	/// </summary>
 	public virtual void Update()
 	{
-		if (s_Poller == null)
-		{
-			s_Poller = this;
-		}
-		if (s_Poller != this)
+		if (s_PollFrame == Time.frameCount)
 		{
 			return;
 		}
+		s_PollFrame = Time.frameCount;
 		WiiUNexPlugin.UpdateNexPiaPlugin(ref s_PiaSessionUpdateList, ref s_PiaTransportList, ref s_PiaBroadCastList, ref s_SyncGetDataList, ref s_CloneElementValueList);
 	}
 
@@ -187,14 +184,6 @@ public class WUNC_Core : MonoBehaviour
 
 	public virtual void OnApplicationQuit()
 	{
-	}
-
-	public virtual void OnDestroy()
-	{
-		if (s_Poller == this)
-		{
-			s_Poller = null;
-		}
 	}
 	#endregion
 
