@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -18,6 +19,25 @@ namespace Tests
 			Assert.Contains("01:23:25", board);
 			Assert.Contains("Player", board);
 			Assert.Equal(83.25f, GameMaster.Instance.GetLastUploadedHighScore(0));
+		}
+
+		[Fact]
+		public void RankingServerIsBusyAfterTwelveRequestsInFiveMinutes()
+		{
+			var play = new Play();
+			play.Do("A");
+			var manager = Object.FindObjectOfType<RankingManager>();
+			var loading = Object.FindObjectOfType<MenuManager>().loadRanking;
+			var busy = new System.Collections.Generic.List<bool>();
+			for (int cup = 0; cup < 4; cup++)
+			{
+				// A fetch with a best time sends the score, the name once, and three lists.
+				GameMaster.Instance.SetHighScore(cup, 90 + cup);
+				manager.LoadRanking(cup);
+				for (int i = 0; i < 100 && !manager.Finished; i++) Engine.Step();
+				busy.Add(manager.Error && loading.errorText.text.Contains("busy"));
+			}
+			Assert.Equal(new[] { false, false, false, true }, busy);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -83,33 +82,6 @@ namespace Tests
 				Assert.Equal("ok", Until(() => done));
 			}
 			Assert.Equal(new uint[] { 1, 2 }, orders);
-		}
-
-		[Fact]
-		public void MoreThanFifteenRankingRequestsInFiveMinutesAreLogged()
-		{
-			var ranking = online.AddComponent<WUNA_Ranking>();
-			Engine.Run(400);
-			var log = new StringWriter();
-			Debug.Out = log;
-			try
-			{
-				var get = new WUNA_Ranking.GETRANK_ARG();
-				get.category = 103;
-				ranking.GetOrderParam(ref get.param);
-				for (int i = 1; i <= 16; i++)
-				{
-					string done = null;
-					get.callback = (ret, r, res) => done = "answered";
-					ranking.GetRankAsync(get);
-					Until(() => done);
-					Assert.Equal(i == 16, log.ToString().Contains("more than 15 times in five minutes"));
-				}
-			}
-			finally
-			{
-				Debug.Out = TextWriter.Null;
-			}
 		}
 
 		[Fact]
