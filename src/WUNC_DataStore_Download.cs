@@ -581,7 +581,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
     }
 
     //!	複数オブジェクトレーティングの取得 の Async
-    public delegate void GetRatingByDataListCB(bool ret, ASYNCRESULT asyncResult, List<WUNP_DATASTORERESULT> results, List<WUNP_DATASTORERATINGINFO> infoList);
+    public delegate void GetRatingByDataListCB(bool ret, ASYNCRESULT asyncResult, List<WUNP_DATASTORERESULT> results, List<List<WUNP_DATASTORERATINGINFO>> infoList);
     public class GETRATING_BYDATALIST_ARG : CORE_ARG
     {
         public List<ulong> dataIdList;
@@ -1011,7 +1011,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
 
     /// <summary>
     /// Appends params for children from index up to index plus num, clamped to the batch capacity.
-    /// index + num must be below the child count.
+    /// index + num must not exceed the child count.
     /// </summary>
     public bool GetGetMetaListParamIndex(ref List<WUNP_DATASTOREGETMETAPARAM> pGetMetaParamList, uint index, uint num)
     {
@@ -1032,13 +1032,13 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
         }
 
         // This check is implied by the index + num check below, since index is never negative.
-        if (num >= childObjList.Count)
+        if (num > childObjList.Count)
         {
             WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamIndex Child Object Count <= num");
             return false;
         }
 
-        if ((index + num) >= childObjList.Count)
+        if ((index + num) > childObjList.Count)
         {
             WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamIndex Child Object Count <= index + num");
             return false;
@@ -1282,10 +1282,10 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
                     else if (((GETRATING_BYDATALIST_ARG)coreArg).callback != null)
                     {
                         List<WUNP_DATASTORERESULT> results = new List<WUNP_DATASTORERESULT>();
-                        List<WUNP_DATASTORERATINGINFO> infoList = new List<WUNP_DATASTORERATINGINFO>();
+                        List<List<WUNP_DATASTORERATINGINFO>> infoList = new List<List<WUNP_DATASTORERATINGINFO>>();
                         if (ret)
                         {
-                            WiiUNexPlugin.DataStore_RateObjectByDataListResult(ref pluginResult, ref infoList, ref results);
+                            WiiUNexPlugin.DataStore_GetRatingByDataListResult(ref pluginResult, ref infoList, ref results);
                         }
                         ((GETRATING_BYDATALIST_ARG)coreArg).callback(ret, assetResult, results, infoList);
                     }
