@@ -38,7 +38,8 @@ public class GameplayManager : MonoBehaviour {
 		if (!raceManager.IsRaceStarted) {
 			return;
 		}
-		// The lap clock, on the HUD the intro shows, counts the first lap from the start.
+		// CountLap is on the HUD, which comes with the cameras after the intro; its lap clock
+		// counts the first lap from the start.
 		if (!started) {
 			started = true;
 			countLap = FindObjectOfType<CountLap>();
