@@ -120,11 +120,6 @@ public partial class WiiUNexPlugin
 		{
 			this = ExchangePtrToStruct<WUNP_DATETIME>(src);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", year, month, day, hour, minute, second);
-		}
 	}
 	#endregion
 
@@ -561,7 +556,7 @@ public partial class WiiUNexPlugin
 			WUNP_DATASTOREGETMETADATALIST_INT p = new WUNP_DATASTOREGETMETADATALIST_INT();
 			p.useDataId = useDataId ? 1 : 0;
 			p.dataIds = CppArray.ListToIntPtr(ref workingList, ref dataIds);
-			p.dataStoreGetMetaParams = WUNP_DATASTOREGETMETAPARAM.ListToIntPtr(ref workingList, dataStoreGetMetaParams ?? new List<WUNP_DATASTOREGETMETAPARAM>());
+			p.dataStoreGetMetaParams = WUNP_DATASTOREGETMETAPARAM.ListToIntPtr(ref workingList, dataStoreGetMetaParams);
 			return ExchangeStruct(p, ref workingList);
 		}
 	}
@@ -836,10 +831,6 @@ public partial class WiiUNexPlugin
 
 	public class WUNP_RANKINGCACHEDRESULT : WUNP_RANKINGRESULT
 	{
-		public WUNP_RANKINGCACHEDRESULT()
-		{
-		}
-
 		public WUNP_RANKINGCACHEDRESULT(IntPtr src) : base(src)
 		{
 		}
