@@ -114,6 +114,13 @@ namespace Host
 		{
 			if (!t.gameObject.activeInHierarchy || (t.GetComponent<UIPanel>() is UIPanel panel && panel.alpha <= 0)) return;
 			string indent = new string(' ', depth * 2);
+			// A table's row of labels prints on one line.
+			var cells = t.Cast<Transform>().Where(c => c.gameObject.activeInHierarchy).ToList();
+			if (t.name.StartsWith("Row") && t.GetComponents<Component>().Length == 1 && cells.Count > 1 && cells.All(c => c.childCount == 0 && c.GetComponent<UILabel>() != null))
+			{
+				text.Append(indent).Append(t.name).Append(": ").Append(string.Join("  ", cells.Select(c => c.GetComponent<UILabel>().text))).Append('\n');
+				return;
+			}
 			if (t.GetComponent<MenuBehaviour>() != null) text.Append(indent).Append("[").Append(t.name).Append("]\n");
 			var label = t.GetComponent<UILabel>();
 			var caption = t.name == "Label" && t.parent != null ? t.parent.GetComponent<UIButton>() : null;

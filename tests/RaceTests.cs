@@ -83,7 +83,7 @@ namespace Tests
 
 			// A shows the standings, A again leaves through the loading scene to the GP's result.
 			string standings = play.Do("A", "wait 2");
-			Assert.Contains("Name: " + player, standings);
+			Assert.Contains("  " + player + "  ", standings);
 			string menu = play.Do("A", "wait 3");
 			Assert.Equal("F1MainScene", Application.loadedLevelName);
 			Assert.Contains("[Championship CircuitDone]", menu);
