@@ -169,8 +169,9 @@ namespace Host
 			var done = Add<F1CircuitDone>(circuitDone);
 			done.firstMenu = Obj("Result", circuitDone);
 			done.secondMenu = Obj("Unlocked", circuitDone, false);
-			done.positionLabel = Labels(done.firstMenu, "Position", 4);
-			done.textLabel = Labels(done.firstMenu, "Text", 2);
+			done.positionLabel = new[] { Label(done.firstMenu, "Position"), Label(done.firstMenu, "Position2"),
+				Label(done.secondMenu, "Position"), Label(done.secondMenu, "Position2") };
+			done.textLabel = new[] { Label(done.firstMenu, "Text"), Label(done.secondMenu, "Text") };
 			done.unlockObjects = Tracks.Select(t => Label(done.secondMenu, "Unlock " + t, "You unlocked " + t, false).gameObject).ToArray();
 			Menu(circuitDone, true, null, new[] { garage });
 
