@@ -595,16 +595,16 @@ public class GameplayUIManager : MonoBehaviour {
           positionLabels[a].color = thisPlayerColor;
           playerLabels[a].text = names[a];
           // 99999 is used as the time of a racer who did not finish; such rows show "OUT" and
-          // never earn points. Only the first two positions set the finished-race flags.
+          // never earn points. Racers 1 and 2 who finish set the finished-race flags.
           if (times[a] != 99999.0f) {
             timeLabels[a].text = gameManager.FormatTime(times[a], true, 2f, false);
-          } else {
-            timeLabels[a].text = "OUT";
-            if (a == 0) {
+            if (ids[a] == "1") {
               gameMaster.finishedRace = true;
-            } else if (a == 1) {
+            } else if (ids[a] == "2") {
               gameMaster.finishedRace2 = true;
             }
+          } else {
+            timeLabels[a].text = "OUT";
 
           }
 

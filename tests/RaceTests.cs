@@ -79,6 +79,7 @@ namespace Tests
 			var (place, time) = Races.Result(results, player);
 			Assert.Matches(@"^\d\d:\d\d:\d\d$", time);
 			Assert.Equal(Host.Scenes.Points[place], GameManager.Instance.CupPoints[0]);
+			Assert.True(GameMaster.Instance.finishedRace);
 			Assert.Equal(10, Enumerable.Range(0, 10).Count(row => Races.Line(results, "Time" + row) != null));
 
 			// A shows the standings, A again leaves through the loading scene to the GP's result.
@@ -97,6 +98,7 @@ namespace Tests
 			Assert.Equal(9, lastPlace);
 			Assert.True(place < lastPlace);
 			Assert.Equal(0, GameManager.Instance.CupPoints[0]);
+			Assert.False(GameMaster.Instance.finishedRace);
 		}
 	}
 }
