@@ -396,19 +396,16 @@ public class ChampionshipLeaderBoard : MonoBehaviour {
 					}
 				}
 			}
-			// On an F1 win, the standings from this circuit are saved before the circuit arrays
-			// are replaced. All cup points and variations are then zeroed so a new cup starts
+			// On an F1 win, the circuit arrays are replaced, keeping this race's standings for the
+			// tokens below. All cup points and variations are then zeroed so a new cup starts
 			// clean.
 			if(CheckCupVictory()) {
 				if(gameMaster.gameType == GameType.F1) {
 					gameManager.Cup.actualTrack = 0;
 					if(GameMaster.Instance.TwoPlayers) {
-						GameMaster.Instance.previousStanding1 = gameMaster.circuitOrder1[0];
-						GameMaster.Instance.previousStanding2 = gameMaster.circuitOrder1[1];
 						GameMaster.Instance.circuitPoints1 = new int[globalPlayers];
 						GameMaster.Instance.circuitOrder1 = new int[globalPlayers];
 					} else {
-						GameMaster.Instance.previousStanding = gameMaster.circuitOrder[0];
 						GameMaster.Instance.circuitPoints = new int[globalPlayers];
 						GameMaster.Instance.circuitOrder = new int[globalPlayers];
 					}

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Loss screen placings. In two-player mode finalPosition and finalPosition2 are 0-based, but in
-/// single-player mode finalPosition is used as-is.
+/// Loss screen placings. finalPosition and finalPosition2 are 1-based standings rows.
 /// </summary>
 public class F1LoseMenuLabel : MonoBehaviour
 {
@@ -20,9 +19,9 @@ public class F1LoseMenuLabel : MonoBehaviour
 		{
 			position2.gameObject.SetActive(true);
 			
-			// Example: finalPosition 0 gives playerPosition 1, which shows "1st" in gold.
-			int playerPosition = gameMaster.finalPosition + 1;
-			int playerPosition2 = gameMaster.finalPosition2 + 1;
+			// Example: finalPosition 1 shows "1st" in gold.
+			int playerPosition = gameMaster.finalPosition;
+			int playerPosition2 = gameMaster.finalPosition2;
 			switch (playerPosition)
 			{
 			case 1:

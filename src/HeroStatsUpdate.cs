@@ -13,9 +13,9 @@ public class HeroStatsUpdate : MonoBehaviour {
 		gameManager = GameManager.Instance;
 		gameMaster = GameMaster.Instance;
 		if ( GameMaster.Instance.TwoPlayers && win ) {
-			// Player 1 is named when finalPosition is greater than finalPosition2; equal values
-			// name Player 2.
-			if ( GameMaster.Instance.finalPosition > GameMaster.Instance.finalPosition2 )
+			// Player 1 is named when finalPosition is a better (lower) place than finalPosition2;
+			// equal values name Player 2.
+			if ( GameMaster.Instance.finalPosition < GameMaster.Instance.finalPosition2 )
 				playerText.text = "Player 1 win the Championship!";
 			else
 				playerText.text = "Player 2 win the Championship!";

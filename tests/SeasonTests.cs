@@ -41,6 +41,37 @@ namespace Tests
 
 			play.Restart().Do("A");
 			Assert.Equal(1, GameMaster.Instance.lastUnlock);
+
+			LastGrandPrix(play, 0, 150);
+			play.Do("A", "A", "A", "A", "PLUS", "wait 8", "hold ZR 130", "wait 20", "A", "wait 2", "A");
+			string lose = play.Do("wait 4");
+			Assert.Contains("[Championship CupLose]", lose);
+			Assert.Contains("Your position: 10th", lose);
+		}
+
+		[Fact]
+		public void TwoPlayersTheChampionIsNamedAndTheSaveStillLoadsAfterTheWin()
+		{
+			var play = new Play();
+			play.Do("A");
+			LastGrandPrix(play, 200, 150, true);
+			string hub = play.Do("A", "A", "DOWN", "A", "A");
+			Assert.Contains("Player 1  200", hub);
+			Assert.Contains("Player 2  200", hub);
+
+			play.Do("PLUS", "wait 8", "hold ZR 130", "wait 20", "A", "wait 2", "A", "wait 4", "A", "A");
+			string win = play.Do("wait 4");
+			Assert.Contains("[Championship CupWin]", win);
+			Assert.Contains("Player 1 win the Championship!", win);
+
+			play.Restart().Do("A");
+			Assert.Equal(1, GameMaster.Instance.lastUnlock);
+
+			LastGrandPrix(play, 0, 150, true);
+			play.Do("A", "A", "DOWN", "A", "A", "PLUS", "wait 8", "hold ZR 130", "wait 20", "A", "wait 2", "A");
+			string lose = play.Do("wait 4");
+			Assert.Contains("Player 1: 9th", lose);
+			Assert.Contains("Player 2: 10th", lose);
 		}
 	}
 }
