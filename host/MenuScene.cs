@@ -139,6 +139,7 @@ namespace Host
 			Label(confirm, "Question", "A season is in progress. Start a new one? (A: yes, B: no)");
 			var players1 = Label(setup, "OnePlayer", "1 Player");
 			var players2 = Label(setup, "TwoPlayers", "2 Players");
+			Add<F1CupSelector>(setup);
 			var setupScript = Add<F1ChampionshipSetup>(setup);
 			setupScript.cup = cup;
 			setupScript.index1Objects = new[] { choose };
@@ -161,7 +162,11 @@ namespace Host
 			season.leaderboard = Standings(hub);
 			var preview = Add<ChampionshipPreviewManager>(hub);
 			preview.cups = new[] { cup };
-			preview.previews = new GameObject[1];
+			var cupPreview = Add<ChampionshipPreview>(Obj("Cup", hub));
+			cupPreview.cup = cup;
+			cupPreview.cupName = Label(cupPreview.gameObject, "Name");
+			cupPreview.trackList = Labels(cupPreview.gameObject, "GP", Tracks.Length);
+			preview.previews = new[] { cupPreview.gameObject };
 			preview.firstIndex = season.firstIndex;
 			preview.secondIndex = season.secondIndex;
 			Menu(hub, false, setup, new GameObject[0]);

@@ -125,7 +125,7 @@ namespace Host
 			var label = t.GetComponent<UILabel>();
 			var caption = t.name == "Label" && t.parent != null ? t.parent.GetComponent<UIButton>() : null;
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
-				text.Append(indent).Append(caption == null ? t.name + ": " : caption.state == UIButtonColor.State.Hover ? "> " : "  ").Append(label.text).Append('\n');
+				text.Append(indent).Append(caption == null ? t.name + ": " : caption.state == UIButtonColor.State.Hover ? "> " : "  ").Append(label.text.Replace('\n', ' ')).Append('\n');
 			var sprite = t.GetComponent<UISprite>();
 			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append(indent).Append(t.name).Append(" (sprite ").Append(sprite.spriteName).Append(")\n");
 			var bar = t.GetComponent<UIProgressBar>();
