@@ -53,11 +53,12 @@ namespace Host
 				case "SHOW": return Show();
 				case "WAIT": Engine.Run(Seconds(words, 1, 1)); return "";
 				case "HOLD":
-					if (words.Length < 2) return "hold BUTTON SECONDS";
-					Press(words[1].ToUpperInvariant(), Seconds(words, 2, 1));
-					return "";
+					if (words.Length < 2) return "hold BUTTON... SECONDS";
+					// Every word but a last number is a button, held together (several players at once).
+					int count = Seconds(words, words.Length - 1, -1) < 0 ? words.Length - 1 : words.Length - 2;
+					return Press(words.Skip(1).Take(count).Select(w => w.ToUpperInvariant()).ToArray(), Seconds(words, count + 1, 1)) ? "" : "unknown command: " + line.Trim();
 				default:
-					return Press(word, 0) ? "" : "unknown command: " + line.Trim();
+					return Press(new[] { word }, 0) ? "" : "unknown command: " + line.Trim();
 			}
 		}
 
@@ -66,23 +67,27 @@ namespace Host
 			return words.Length > i && float.TryParse(words[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float s) ? s : otherwise;
 		}
 
-		/// <summary>Holds a button ("A", or "2:A" for player 2's Pro Controller on remote channel 0) for the
-		/// given seconds, or for one frame when 0, then runs the game on a moment.</summary>
-		bool Press(string name, float seconds)
+		/// <summary>Holds buttons together ("A", or "2:A" for player 2's Pro Controller on remote channel 0)
+		/// for the given seconds, or for one frame when 0, then runs the game on a moment.</summary>
+		bool Press(string[] names, float seconds)
 		{
-			int player = 1;
-			if (name.Length > 2 && name[1] == ':' && char.IsDigit(name[0]))
+			var holds = new List<Action<bool>>();
+			foreach (string button in names)
 			{
-				player = name[0] - '0';
-				name = name.Substring(2);
+				string name = button;
+				int player = 1;
+				if (name.Length > 2 && name[1] == ':' && char.IsDigit(name[0]))
+				{
+					player = name[0] - '0';
+					name = name.Substring(2);
+				}
+				if (player == 1 && pad.TryGetValue(name, out GamePadButton b)) holds.Add(on => GamePad.Hold(b, on));
+				else if (player >= 2 && player <= 4 && pro.TryGetValue(name, out ProControllerButton p)) holds.Add(on => Remote.Hold(player - 2, p, on));
+				else return false;
 			}
-			Action<bool> hold;
-			if (player == 1 && pad.TryGetValue(name, out GamePadButton b)) hold = on => GamePad.Hold(b, on);
-			else if (player >= 2 && player <= 4 && pro.TryGetValue(name, out ProControllerButton p)) hold = on => Remote.Hold(player - 2, p, on);
-			else return false;
-			hold(true);
+			foreach (Action<bool> hold in holds) hold(true);
 			if (seconds > 0) Engine.Run(seconds); else Engine.Step();
-			hold(false);
+			foreach (Action<bool> hold in holds) hold(false);
 			Engine.Run(Moment);
 			return true;
 		}

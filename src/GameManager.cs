@@ -66,7 +66,7 @@ public class GameManager : ScriptableObject {
 			playerName = "Player";
 		}
 		for(int i = 0; i < playerPoints.Length; i++){
-			// Player points start at -1, not 0, so the first award of n points leaves n - 1.
+			// Player points start at -1, which marks a player who has not raced (WinsLeaderBoard hides the row).
 			playerPoints[i] = -1; 
 		}
 		for(int i = 0; i < GameManager.globalPlayers; i++){
@@ -225,7 +225,7 @@ public class GameManager : ScriptableObject {
 	/// </summary>
 	public void GivePointsToPlayer(int playerNum, int points, bool addVariation)
 	{
-		playerPoints[playerNum-1] += points;
+		playerPoints[playerNum-1] = Mathf.Max(playerPoints[playerNum-1], 0) + points;
 		if(addVariation)
 			pointsVariation[playerNum-1] = points;
 	}

@@ -47,7 +47,7 @@ public class WinsLeaderBoard : MonoBehaviour {
 			if(player == 0)
 				playersNames.Add("Player GamePad");
 			else
-				playersNames.Add("Player " + player);
+				playersNames.Add("Player " + (player + 1));
 
 			switch (gameMaster.gameType)
 			{
