@@ -49,6 +49,8 @@ public class TimeTrialConfig : MonoBehaviour
                     gameManager.Cup = cups[i];
                     gameManager.GameplayMode = GameMode.TimeTrial;
                     gameManager.IncludeIA = false;
+                    gameMaster.isTraining = false;
+                    gameMaster.isTraining1 = false;
                     cupSelected = i;
                     cupsList[i].SendMessage("OnClick", true);
                 }
