@@ -6,9 +6,6 @@ using UnityStandardAssets.ImageEffects;
 
 namespace Host
 {
-	/// <summary>Stand-in for the engine's Halo component of a light: F1DisableHalo finds it by name.</summary>
-	public class Halo : Behaviour { }
-
 	public static partial class Scenes
 	{
 		/// <summary>The layer of the ground boxes the wheels look down at.</summary>

@@ -22,6 +22,9 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The glow of a light; scripts find it by its name.</summary>
+	public class Halo : Behaviour { }
+
 	public class AudioClip : Object
 	{
 		public float length;

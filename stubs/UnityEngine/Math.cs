@@ -171,7 +171,7 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string name) { return name == "Default" ? 0 : name == "Minimap" ? 8 : -1; }
+		public static int NameToLayer(string name) { return name == "Default" ? 0 : name == "Map" ? 8 : -1; }
 	}
 
 	public static class Mathf
