@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public int targetDisplay;
-		public float depth, fieldOfView = 60;
+		public float depth;
 		public static Camera main { get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 
 		/// <summary>The point in the camera's view: x, y in 0..1 across a 60 degree view, z the depth ahead.</summary>
@@ -39,7 +39,6 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c, float v = 1) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -56,7 +55,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public void SetTexture(string name, Texture t) { textures[name] = t; }
-		public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
 	}
 
 	public class Renderer : Component
@@ -64,7 +62,6 @@ namespace UnityEngine
 		Material _material;
 		public bool enabled = true;
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -78,7 +75,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class ParticleSystem : Component
@@ -112,12 +108,9 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1, drag, angularDrag;
-		public Vector3 centerOfMass;
-		public void AddTorque(Vector3 torque) { angularVelocity += torque / mass * Time.deltaTime; }
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque); }
+		public bool isKinematic;
+		public float drag;
+		public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.deltaTime; }
 	}
 
 	public class Collider : Component

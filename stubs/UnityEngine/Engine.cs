@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Call { public MonoBehaviour target; public string method; public float at; public float repeat; }
+		internal class Call { public MonoBehaviour target; public string method; public float at; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Call> invokes = new List<Call>();
@@ -128,7 +128,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Call call in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
 			{
-				if (call.repeat > 0) call.at += call.repeat; else invokes.Remove(call);
+				invokes.Remove(call);
 				if (!call.target.destroyed) Send(call.target, call.method, null, false);
 			}
 			Each("LateUpdate");

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum EventType { Repaint, Layout }
+	public enum EventType { Repaint }
 
 	public class Event
 	{

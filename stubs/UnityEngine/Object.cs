@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { Engine.Destroy(o); }
 		public static void Destroy(Object o, float t) { Engine.Destroy(o); }
-		public static void DestroyImmediate(Object o) { Engine.Destroy(o); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type t) { return Engine.FindAll(t).FirstOrDefault(); }
@@ -58,7 +57,6 @@ namespace UnityEngine
 			return original is Component c ? copy.GetComponent(c.GetType()) : copy;
 		}
 		public static Object Instantiate(Object original) { return Instantiate(original, Vector3.zero, Quaternion.identity); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 	}
 
 	public class ScriptableObject : Object
@@ -140,7 +138,6 @@ namespace UnityEngine
 		{
 			return Engine.objects.Where(o => o.tag == tag && !o.destroyed && o.activeInHierarchy).ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 	}
 
 	public class Component : Object
@@ -179,7 +176,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string method, float delay) { Engine.invokes.Add(new Engine.Call { target = this, method = method, at = Time.time + delay }); }
-		public void InvokeRepeating(string method, float delay, float rate) { Engine.invokes.Add(new Engine.Call { target = this, method = method, at = Time.time + delay, repeat = rate }); }
 		public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.target == this && i.method == method); }
 		public bool IsInvoking() { return Engine.invokes.Any(i => i.target == this); }
 		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.target == this && i.method == method); }
@@ -231,16 +227,11 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
-		public Vector3 TransformPoint(Vector3 v) { return position + rotation * v; }
-		public Vector3 InverseTransformPoint(Vector3 v) { return Quaternion.Inverse(rotation) * (v - position); }
-		public void Translate(Vector3 v) { localPosition += v; }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 	}
 }

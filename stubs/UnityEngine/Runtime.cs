@@ -12,9 +12,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledDeltaTime { get { return Step; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get { return Step * timeScale; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.GetFullPath("data");
 		public static string loadedLevelName { get { return Engine.LoadedScene; } }
 		public static void LoadLevel(string name) { Engine.LoadScene(name); }
-		public static void Quit() { }
 	}
 
 	public static class Debug
@@ -42,7 +39,6 @@ namespace UnityEngine
 		public static TextWriter Out = TextWriter.Null;
 		public static void Log(object message) { Out.WriteLine(message); }
 		public static void LogWarning(object message) { Out.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Out.WriteLine("Error: " + message); }
 	}
 
 	public static class Screen
@@ -69,9 +65,6 @@ namespace UnityEngine
 		public static string GetString(string key, string otherwise = "") { return store.TryGetValue(key, out object v) && v is string s ? s : otherwise; }
 		public static void SetInt(string key, int value) { store[key] = value; }
 		public static void SetFloat(string key, float value) { store[key] = value; }
-		public static void SetString(string key, string value) { store[key] = value; }
-		public static bool HasKey(string key) { return store.ContainsKey(key); }
-		public static void DeleteKey(string key) { store.Remove(key); }
 		public static void DeleteAll() { store.Clear(); }
 		public static void Save() { }
 	}

@@ -99,7 +99,7 @@ namespace UnityEngine.WiiU
 	{
 		internal readonly Buttons<GamePadButton> buttons = new Buttons<GamePadButton>();
 		public GamePadError gamePadErr;
-		public Vector2 lStick, rStick;
+		public Vector2 lStick;
 		public bool IsPressed(GamePadButton b) { return buttons.IsPressed(b); }
 		public bool IsTriggered(GamePadButton b) { return buttons.IsTriggered(b); }
 	}
