@@ -108,6 +108,37 @@ public class GarageManager : MonoBehaviour
                 LoadChampionshipGarage(playerData);
                 break;
         }
+        // Each STATIC car starts from 5 points per stat, so the pool is whatever was taken off
+        // below 5. Example: maxSpeed 3, brake 7, the rest 5, gives 2 + (-2) = 0 tokens. A stat
+        // above 5 subtracts, so the pool can come out negative. Traction is left out because it
+        // costs nothing.
+        bool changePerformance = false;
+
+        if (maxSpeed != 5 || acceleration != 5 || brake != 5 || kers != 5 || drag != 5)
+        {
+            changePerformance = true;
+            Debug.Log("HasToChange");
+        }
+
+        staticCanUse = 0;
+
+        if (changePerformance)
+        {
+            int auxMaxSpeed = 5 - maxSpeed;
+            int auxAcceleration = 5 - acceleration;
+            int auxBrake = 5 - brake;
+            int auxKers = 5 - kers;
+            int auxDrag = 5 - drag;
+
+            Debug.Log(auxMaxSpeed + ", " + auxAcceleration + ", " + auxBrake + ", " + auxKers + ", " + auxDrag);
+
+            staticCanUse += auxMaxSpeed;
+            staticCanUse += auxAcceleration;
+            staticCanUse += auxBrake;
+            staticCanUse += auxKers;
+            staticCanUse += auxDrag;
+        }
+
         UpdateGarage();
         switch (garageType)
         {
@@ -175,38 +206,6 @@ public class GarageManager : MonoBehaviour
         }
 
 
-        // Each STATIC car starts from 5 points per stat, so the pool is whatever was taken off
-        // below 5. Example: maxSpeed 3, brake 7, the rest 5, gives 2 + (-2) = 0 tokens. A stat
-        // above 5 subtracts, so the pool can come out negative. Traction is left out because it
-        // costs nothing.
-        bool changePerformance = false;
-
-        if (maxSpeed != 5 || acceleration != 5 || brake != 5 || kers != 5 || drag != 5)
-        {
-            changePerformance = true;
-            Debug.Log("HasToChange");
-        }
-
-        // This runs after the label was written in the switch above, so the label can show the old
-        // value until the first move rewrites it.
-        staticCanUse = 0;
-
-        if (changePerformance)
-        {
-            int auxMaxSpeed = 5 - maxSpeed;
-            int auxAcceleration = 5 - acceleration;
-            int auxBrake = 5 - brake;
-            int auxKers = 5 - kers;
-            int auxDrag = 5 - drag;
-
-            Debug.Log(auxMaxSpeed + ", " + auxAcceleration + ", " + auxBrake + ", " + auxKers + ", " + auxDrag);
-
-            staticCanUse += auxMaxSpeed;
-            staticCanUse += auxAcceleration;
-            staticCanUse += auxBrake;
-            staticCanUse += auxKers;
-            staticCanUse += auxDrag;
-        }
 
 	}
 

@@ -31,5 +31,19 @@ namespace Tests
 			play.Restart().Do("A");
 			Assert.Equal(2, GameMaster.Instance.saveCarMaxSpeed);
 		}
+	
+		[Fact]
+		public void TheQuickRaceGarageOpensResetWithItsTokenCount()
+		{
+			var play = new Play();
+			string garage = play.Do("A", "DOWN", "DOWN", "A", "A", "LEFT");
+			Assert.Contains("Player 1 (Tokens: 1)", garage);
+			Assert.Equal(4, GameMaster.Instance.carMaxSpeed[0]);
+
+			garage = play.Do("A", "A", "B", "A");
+			Assert.Contains("[Multiplayer Local CarSelect]", garage);
+			Assert.Equal(5, GameMaster.Instance.carMaxSpeed[0]);
+			Assert.Contains("Player 1 (Tokens: 0)", garage);
+		}
 	}
 }
