@@ -25,12 +25,6 @@ public partial class WiiUNexPlugin
 		return ret;
 	}
 
-	public static bool Sync_Finalize(ref uint asyncId)
-	{
-		asyncId = PublishAsyncId();
-		return Sync_FinalizeInt(asyncId);
-	}
-
 	public static bool Sync_Start(ref uint asyncId, uint usingDataIdBitmap, uint delay, uint sendPeriod)
 	{
 		asyncId = PublishAsyncId();

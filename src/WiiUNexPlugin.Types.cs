@@ -520,28 +520,13 @@ public partial class WiiUNexPlugin
 
 		public IntPtr ExchangeIntPtr(ref List<IntPtr> workingList)
 		{
-			return ExchangeStruct(ToInt(ref workingList), ref workingList);
-		}
-
-		private WUNP_DATASTOREGETMETAPARAM_INT ToInt(ref List<IntPtr> workingList)
-		{
 			WUNP_DATASTOREGETMETAPARAM_INT p = new WUNP_DATASTOREGETMETAPARAM_INT();
 			p.dataId = dataId;
 			p.accessPassword = accessPassword;
 			p.persistenceTarget = ExchangeStruct(persistenceTarget, ref workingList);
 			p.resultOption = (uint)resultOption;
 			p.useDataId = dataId != INVALID_DATAID ? 1 : 0;
-			return p;
-		}
-
-		public static IntPtr ListToIntPtr(ref List<IntPtr> workingList, List<WUNP_DATASTOREGETMETAPARAM> list)
-		{
-			List<WUNP_DATASTOREGETMETAPARAM_INT> paramList = new List<WUNP_DATASTOREGETMETAPARAM_INT>();
-			foreach (WUNP_DATASTOREGETMETAPARAM param in list)
-			{
-				paramList.Add(param.ToInt(ref workingList));
-			}
-			return CppArray.ListToIntPtr(ref workingList, ref paramList);
+			return ExchangeStruct(p, ref workingList);
 		}
 	}
 
@@ -556,7 +541,12 @@ public partial class WiiUNexPlugin
 			WUNP_DATASTOREGETMETADATALIST_INT p = new WUNP_DATASTOREGETMETADATALIST_INT();
 			p.useDataId = useDataId ? 1 : 0;
 			p.dataIds = CppArray.ListToIntPtr(ref workingList, ref dataIds);
-			p.dataStoreGetMetaParams = WUNP_DATASTOREGETMETAPARAM.ListToIntPtr(ref workingList, dataStoreGetMetaParams);
+			List<IntPtr> paramList = new List<IntPtr>();
+			foreach (WUNP_DATASTOREGETMETAPARAM param in dataStoreGetMetaParams)
+			{
+				paramList.Add(param.ExchangeIntPtr(ref workingList));
+			}
+			p.dataStoreGetMetaParams = CppArray.ListToIntPtr(ref workingList, ref paramList);
 			return ExchangeStruct(p, ref workingList);
 		}
 	}

@@ -168,7 +168,7 @@ API void InitAsyncResultByAsyncId(uint32_t asyncId)
 	}
 }
 
-static uint32_t *ruint(Result *r, uint32_t v)
+uint32_t *ruint(Result *r, uint32_t v)
 {
 	uint32_t *p = ralloc(r, 4);
 	*p = v;
@@ -261,8 +261,6 @@ API int IsAbleLoginDataCache(uint32_t asyncId)
 /* ---- DataStore settings: kept and returned ---- */
 
 static uint32_t httpThreadPriority = 16, relayBufferSize = 16384, httpBufferSize = 32768;
-static uint32_t timeoutBytesPerSecond = 167;
-static int32_t minimumTimeout = 60000;
 
 API int DataStore_SetHttpThreadPriority(uint32_t asyncId, uint32_t priority)
 {
@@ -308,9 +306,6 @@ API int DataStore_GetHttpBufferSize(uint32_t asyncId)
 
 API int DataStore_SetDataTransferTimeout(uint32_t asyncId, uint32_t bytesPerSecond, int32_t minimumMilliSecond)
 {
-	if (!accept_request(asyncId, WUNP_ASYNCRESULT_NUM_SETDATATRANSFERTIMEOUT)->r.netErrCode) {
-		timeoutBytesPerSecond = bytesPerSecond;
-		minimumTimeout = minimumMilliSecond;
-	}
+	accept_request(asyncId, WUNP_ASYNCRESULT_NUM_SETDATATRANSFERTIMEOUT);
 	return 1;
 }

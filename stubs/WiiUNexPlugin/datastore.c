@@ -494,7 +494,7 @@ API int DataStore_GetMetaAsyncByDataList(GetMetaDataList *pParam, uint32_t async
 	r->r.pParam1 = rwrap(r, rarray(r, n, sizeof(void *), (void **)&infos));
 	r->r.pParam2 = results_list(r, n, &d);
 	for (i = 0; i < n; i++) {
-		GetMetaParam *p = (GetMetaParam *)pParam->params->ptr + (pParam->params->count > i ? i : 0);
+		GetMetaParam *p = ((GetMetaParam **)pParam->params->ptr)[pParam->params->count > i ? i : 0];
 		uint64_t id = pParam->useDataId ? ((uint64_t *)pParam->dataIds->ptr)[i] : p->dataId;
 		Object *o = pParam->useDataId ? find(id) : target_object(id, p->target, p->useDataId);
 		item_result(&d[i], id, o != NULL);

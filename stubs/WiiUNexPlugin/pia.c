@@ -47,10 +47,8 @@ typedef struct {
 static int startedUp, hostMigration, inSession, sessionExists, leftSession;
 static uint32_t sessionId, nextSessionId = 1, gameMode, attributes[ATTRIBUTE_NUM];
 static uint16_t maxParticipants, minParticipants;
-static uint8_t openParticipation, selectionPriority;
+static uint8_t openParticipation;
 static Str description, systemPassword;
-static uint8_t *appData;
-static int nappData;
 static struct { uint64_t station; int type; } events[64];
 static int nevents;
 
@@ -65,13 +63,6 @@ static void event(int type)
 		events[nevents].station = local_station();
 		events[nevents++].type = type;
 	}
-}
-
-static uint32_t *ruint(Result *r, uint32_t v)
-{
-	uint32_t *p = ralloc(r, 4);
-	*p = v;
-	return p;
 }
 
 /* ---- library start-up ---- */
@@ -109,13 +100,10 @@ static void create_session(const CreateSetting *p)
 	maxParticipants = p->maxParticipants;
 	minParticipants = p->minParticipants;
 	openParticipation = p->openParticipation;
-	selectionPriority = p->selectionPriority;
 	for (i = 0; i < ATTRIBUTE_NUM; i++)
 		attributes[i] = p->attributes && i < p->attributes->count ? ((uint32_t *)p->attributes->ptr)[i] : 0;
 	str_free(&description);
 	description = str_copy(p->description);
-	free(appData);
-	nappData = list_copy(p->applicationData, 1, (void **)&appData);
 	str_free(&systemPassword);
 	sessionExists = inSession = 1;
 	leftSession = 0;
@@ -256,16 +244,8 @@ API int Session_UpdateSessionSettingAsync(uint32_t asyncId, UpdateSetting *p)
 
 API int Session_UpdateApplicationDataAsync(uint32_t asyncId, CppArray *data)
 {
-	if (accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SESSION_UPDATEAPPLICATIONDATA)->r.netErrCode)
-		return 1;
-	free(appData);
-	nappData = list_copy(data, 1, (void **)&appData);
+	accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SESSION_UPDATEAPPLICATIONDATA);
 	return 1;
-}
-
-static CppArray *password_result(Result *r)
-{
-	return rstring(r, systemPassword);
 }
 
 /* The password is made from the session id and the host's principal id. */
@@ -282,7 +262,7 @@ API int Session_GenerateSystemPasswordAsync(uint32_t asyncId)
 	systemPassword.s = malloc(32);
 	for (i = 0; i < 16; i++)
 		systemPassword.s[i] = (uint16_t)text[i];
-	r->r.pParam1 = password_result(r);
+	r->r.pParam1 = rstring(r, systemPassword);
 	return 1;
 }
 
@@ -290,7 +270,7 @@ API int Session_GetSessionSystemPassword(uint32_t asyncId)
 {
 	Result *r = accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SESSION_GET_SYSTEMPASSWORD);
 	if (!r->r.netErrCode)
-		r->r.pParam1 = password_result(r);
+		r->r.pParam1 = rstring(r, systemPassword);
 	return 1;
 }
 
@@ -303,8 +283,7 @@ API int Session_ClearSystemPasswordAsync(uint32_t asyncId)
 
 API int Session_UpdateSelectionPriority(uint32_t asyncId, uint8_t priority)
 {
-	if (!accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SESSION_UPDATESELECTIONPRIORITY)->r.netErrCode)
-		selectionPriority = priority;
+	accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SESSION_UPDATESELECTIONPRIORITY);
 	return 1;
 }
 
@@ -468,7 +447,7 @@ typedef struct { int32_t stationIndex; uint32_t size; void *buffer; } SyncData;
 
 #define DATA_ID_NUM 16
 static int syncInitialized, syncState, arrived;
-static uint32_t unitSize[DATA_ID_NUM], usingBitmap, syncDelay, sendPeriod;
+static uint32_t unitSize[DATA_ID_NUM], usingBitmap, syncDelay;
 static uint8_t *sent[DATA_ID_NUM], *got[DATA_ID_NUM];
 static uint32_t nsent[DATA_ID_NUM], ngot[DATA_ID_NUM];
 
@@ -483,28 +462,19 @@ API int Sync_Initialize(uint32_t asyncId, SyncSetting *pParam)
 	return 1;
 }
 
-API int Sync_Finalize(uint32_t asyncId)
-{
-	accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_FINALIZE);
-	syncInitialized = 0;
-	syncState = SYNC_NOT_SYNCHRONIZED;
-	return 1;
-}
-
 API int Sync_Start(uint32_t asyncId, uint32_t usingDataIdBitmap, uint32_t delay, uint32_t period)
 {
 	if (accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_START)->r.netErrCode)
 		return 1;
 	usingBitmap = usingDataIdBitmap;
 	syncDelay = delay;
-	sendPeriod = period;
 	syncState = SYNC_SYNCHRONIZED;
 	return 1;
 }
 
 API int Sync_End(uint32_t asyncId) { accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_END); syncState = SYNC_NOT_SYNCHRONIZED; return 1; }
 API int Sync_EndAlone(uint32_t asyncId) { accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_END_ALONE); syncState = SYNC_ENDED_ALONE; return 1; }
-API int Sync_SetSendPeriod(uint32_t asyncId, uint32_t period) { accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_SET_SENDPERIOD); sendPeriod = period; return 1; }
+API int Sync_SetSendPeriod(uint32_t asyncId, uint32_t period) { accept_request(asyncId, WUPP_ASYNCRESULT_NUM_SYNC_SET_SENDPERIOD); return 1; }
 
 /* A packet's payload shared by the data ids over the frames of the delay. */
 API int Sync_CalcMaxSyncDataSizeSentInOnePacket(uint32_t asyncId, uint32_t delay, uint32_t dataIdNum)

@@ -37,6 +37,7 @@ typedef struct { int n; uint16_t *s; } Str;
    is unreachable the result already carries the network error, and the caller does nothing more. */
 Result *accept_request(uint32_t asyncId, int asyncNum);
 void *ralloc(Result *r, size_t size);
+uint32_t *ruint(Result *r, uint32_t v);
 /* A list header with room for count elements of size each; *elems gets the elements. */
 CppArray *rarray(Result *r, int count, size_t size, void **elems);
 CppArray_INT *rwrap(Result *r, CppArray *a);

@@ -122,8 +122,6 @@ static void get_ranking(Result *r, const RankingOrder *o, uint32_t pid)
 	case MODE_FRIEND_RANGE:
 	case MODE_FRIEND_NEAR:
 	case MODE_USER:
-		first = 0;
-		count = 1;
 		if (mine < 0) {
 			n = 0;
 		} else {
@@ -365,7 +363,7 @@ typedef struct { uint64_t nexUniqueId; uint32_t principalId, rank, score; Common
 typedef struct { CppArray *rankDataList; uint32_t lowestRank, numEntries; } Info2;
 typedef struct { uint32_t category, minScore, maxScore, lowestRank; int32_t scoreOrder; } CategorySetting2;
 
-typedef struct { uint32_t category, score, pid; uint64_t misc; } Entry2;
+typedef struct { uint32_t category, score, pid; uint64_t misc, uid; } Entry2;
 static Entry2 *entries2;
 static int nentries2, hasCommon2;
 static Str userName2;
@@ -406,7 +404,7 @@ static Info2 *info2(Result *r, const Entry2 *rows, int n, int *picked, int npick
 	info->rankDataList = rarray(r, npicked, sizeof(RankData2), (void **)&d);
 	for (i = 0; i < npicked; i++) {
 		const Entry2 *e = &rows[picked[i]];
-		d[i].nexUniqueId = e->pid == own_pid() ? own_uid() : 0;
+		d[i].nexUniqueId = e->uid;
 		d[i].principalId = e->pid;
 		d[i].rank = picked[i] + 1;
 		d[i].score = e->score;
@@ -433,6 +431,7 @@ API int Ranking2_PutScoreAsync(PutScoreParam2 *pParam, uint32_t asyncId, int tim
 		entries2[j].score = s->score;
 		entries2[j].misc = s->misc;
 		entries2[j].pid = own_pid();
+		entries2[j].uid = pParam->nexUniqueId ? pParam->nexUniqueId : own_uid();
 	}
 	return 1;
 }
