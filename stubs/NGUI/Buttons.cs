@@ -3,34 +3,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A call to run later: a method of a component by name, or a delegate.</summary>
+/// <summary>A call to run later: a delegate.</summary>
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	public MonoBehaviour target;
-	public string methodName;
 	Callback call;
-
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		this.target = target;
-		this.methodName = methodName;
-	}
 
 	public EventDelegate(Callback call) { this.call = call; }
 
-	public bool Execute()
-	{
-		if (call != null)
-		{
-			call();
-			return true;
-		}
-		if (target == null || string.IsNullOrEmpty(methodName)) return false;
-		Engine.Send(target, methodName, null, false);
-		return true;
-	}
+	public void Execute() { call?.Invoke(); }
 
 	public static void Execute(List<EventDelegate> list)
 	{
@@ -41,7 +23,7 @@ public class EventDelegate
 
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Hover, Disabled }
 
 	public State state { get; set; }
 }

@@ -9,9 +9,6 @@ public class UIKeyNavigation : MonoBehaviour
 {
 	/// <summary>Selected first when its screen opens (else the first selectable one is).</summary>
 	public bool startsSelected;
-	/// <summary>Explicit neighbours; when one is not set or not active, the nearest selectable
-	/// object in that direction is taken.</summary>
-	public GameObject onUp, onDown, onLeft, onRight;
 
 	/// <summary>Active, enabled, its collider (if any) enabled and its button (if any) not disabled.</summary>
 	public bool isSelectable
@@ -27,9 +24,6 @@ public class UIKeyNavigation : MonoBehaviour
 	/// <summary>The object to select when moving in a direction from this one, or null.</summary>
 	public GameObject GetNeighbour(Vector3 direction)
 	{
-		GameObject set = direction.y > 0 ? onUp : direction.y < 0 ? onDown : direction.x < 0 ? onLeft : onRight;
-		if (set != null && set.activeInHierarchy) return set;
-
 		UIKeyNavigation best = null;
 		float bestScore = float.MaxValue;
 		foreach (UIKeyNavigation nav in FindObjectsOfType<UIKeyNavigation>())

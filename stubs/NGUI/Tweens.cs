@@ -1,13 +1,11 @@
 // Stand-in for the NGUI kit's tweens (UITweener, TweenAlpha, TweenPosition, TweenRotation): while
 // enabled, a tween waits its delay, then moves its factor over duration (game time) toward the end
-// of its direction, applies it, and at the end disables itself and runs onFinished.
-using System.Collections.Generic;
+// of its direction, applies it, and at the end disables itself.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1, delay;
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float factor, waiting;
 	int direction = 1;
@@ -28,7 +26,6 @@ public abstract class UITweener : MonoBehaviour
 		if (direction > 0 ? factor >= 1 : factor <= 0)
 		{
 			enabled = false;
-			EventDelegate.Execute(onFinished);
 		}
 	}
 

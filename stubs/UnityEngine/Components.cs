@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public int targetDisplay;
-		public float depth;
 		public static Camera main { get { return GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
 
 		/// <summary>The point in the camera's view: x, y in 0..1 across a 60 degree view, z the depth ahead.</summary>
@@ -34,11 +33,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour
@@ -53,8 +51,7 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public void SetTexture(string name, Texture t) { textures[name] = t; }
+		public void SetTexture(string name, Texture t) { }
 	}
 
 	public class Renderer : Component
@@ -79,9 +76,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 	}
 
 	public class AnimationClip : Object { }
@@ -101,7 +96,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public bool Play() { isPlaying = clip != null || states.Count > 0; return isPlaying; }
 		public bool Play(string name) { isPlaying = this[name] != null; return isPlaying; }
-		public void Stop() { isPlaying = false; }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 	}
 
@@ -109,7 +103,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public bool isKinematic;
-		public float drag;
 		public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.deltaTime; }
 	}
 
@@ -125,9 +118,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Vector3 point, normal;
 		public float distance;
-		public Collider collider { get { return transform?.GetComponent<Collider>(); } }
 	}
 
 	public static class Physics
@@ -145,10 +136,9 @@ namespace UnityEngine
 				float top = c.y + half.y, drop = origin.y - top;
 				if (drop < 0 || drop > distance || hit.transform != null && drop >= hit.distance) continue;
 				if (Mathf.Abs(origin.x - c.x) > half.x || Mathf.Abs(origin.z - c.z) > half.z) continue;
-				hit = new RaycastHit { transform = box.transform, point = new Vector3(origin.x, top, origin.z), normal = Vector3.up, distance = drop };
+				hit = new RaycastHit { transform = box.transform, distance = drop };
 			}
 			return hit.transform != null;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(origin, direction, out RaycastHit hit, distance); }
 	}
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		/// <summary>Builds the objects of the named scene; the host sets it.</summary>
 		public static Action<string> SceneBuilder;
-		/// <summary>Called each frame after the input snapshot, before the scripts run; the host feeds input here.</summary>
-		public static event Action BeforeFrame;
 		public static string LoadedScene { get; internal set; } = "";
 
 		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed); } }
@@ -121,7 +119,6 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			UnityEngine.WiiU.GamePad.NextFrame();
-			BeforeFrame?.Invoke();
 			foreach (Behaviour b in Running())
 				if (started.Add(b)) Send(b, "Start", null, false);
 			Each("FixedUpdate");

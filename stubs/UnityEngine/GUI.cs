@@ -14,10 +14,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public string name = "";
-		public GUIStyle() { }
-		public GUIStyle(string name) { this.name = name; }
-		public static implicit operator GUIStyle(string name) { return new GUIStyle(name); }
+		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
 	}
 
 	public class GUISkin : ScriptableObject { }

@@ -36,7 +36,6 @@ namespace UnityEngine
 		}
 
 		public static void Destroy(Object o) { Engine.Destroy(o); }
-		public static void Destroy(Object o, float t) { Engine.Destroy(o); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type t) { return Engine.FindAll(t).FirstOrDefault(); }
@@ -56,13 +55,11 @@ namespace UnityEngine
 			copy.transform.rotation = rotation;
 			return original is Component c ? copy.GetComponent(c.GetType()) : copy;
 		}
-		public static Object Instantiate(Object original) { return Instantiate(original, Vector3.zero, Quaternion.identity); }
 	}
 
 	public class ScriptableObject : Object
 	{
 		public static ScriptableObject CreateInstance(Type t) { return (ScriptableObject)Activator.CreateInstance(t); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public class GameObject : Object
@@ -76,13 +73,11 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = (Transform)AddComponent(typeof(Transform));
 			Engine.objects.Add(this);
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public bool activeSelf { get { return active; } }
@@ -128,7 +123,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string method, object value = null) { foreach (Component c in components.ToList()) Engine.Send(c, method, value, true); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -177,10 +171,7 @@ namespace UnityEngine
 	{
 		public void Invoke(string method, float delay) { Engine.invokes.Add(new Engine.Call { target = this, method = method, at = Time.time + delay }); }
 		public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.target == this && i.method == method); }
-		public bool IsInvoking() { return Engine.invokes.Any(i => i.target == this); }
 		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.target == this && i.method == method); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, System.Collections.IEnumerable
@@ -197,7 +188,7 @@ namespace UnityEngine
 			get { return _parent; }
 			set { SetParent(value); }
 		}
-		public void SetParent(Transform p, bool worldPositionStays = false)
+		public void SetParent(Transform p)
 		{
 			_parent?.children.Remove(this);
 			_parent = p;
@@ -226,10 +217,8 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }

@@ -62,7 +62,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, object> store = new Dictionary<string, object>();
 		public static int GetInt(string key, int otherwise = 0) { return store.TryGetValue(key, out object v) && v is int i ? i : otherwise; }
 		public static float GetFloat(string key, float otherwise = 0) { return store.TryGetValue(key, out object v) && v is float f ? f : otherwise; }
-		public static string GetString(string key, string otherwise = "") { return store.TryGetValue(key, out object v) && v is string s ? s : otherwise; }
 		public static void SetInt(string key, int value) { store[key] = value; }
 		public static void SetFloat(string key, float value) { store[key] = value; }
 		public static void DeleteAll() { store.Clear(); }
@@ -110,8 +109,7 @@ namespace Extensions
 					switch (e.Value)
 					{
 						case int i: w.Write((byte)0); w.Write(i); break;
-						case float f: w.Write((byte)1); w.Write(f); break;
-						default: w.Write((byte)2); w.Write((string)e.Value); break;
+						default: w.Write((byte)1); w.Write((float)e.Value); break;
 					}
 				}
 				var all = new MemoryStream();
@@ -130,8 +128,7 @@ namespace Extensions
 					switch (body.ReadByte())
 					{
 						case 0: PlayerPrefs.store[key] = body.ReadInt32(); break;
-						case 1: PlayerPrefs.store[key] = body.ReadSingle(); break;
-						default: PlayerPrefs.store[key] = body.ReadString(); break;
+						default: PlayerPrefs.store[key] = body.ReadSingle(); break;
 					}
 				}
 			}

@@ -12,14 +12,12 @@ namespace UnityEngine.WiiU
 		public static bool homeMenuEnabled = true;
 	}
 
-	public enum AudioOutput { TV, GamePad, GAMEPAD = GamePad, Gamepad = GamePad, DRCAll = GamePad }
+	public enum AudioOutput { GamePad, GAMEPAD = GamePad, Gamepad = GamePad, DRCAll = GamePad }
 
 	public static class AudioSourceOutput
 	{
-		/// <summary>The sources that play on the GamePad.</summary>
-		public static readonly HashSet<AudioSource> OnGamePad = new HashSet<AudioSource>();
-		public static void Assign(AudioSource source, AudioOutput output) { if (output == AudioOutput.GamePad) OnGamePad.Add(source); }
-		public static void Unassign(AudioSource source, AudioOutput output) { if (output == AudioOutput.GamePad) OnGamePad.Remove(source); }
+		public static void Assign(AudioSource source, AudioOutput output) { }
+		public static void Unassign(AudioSource source, AudioOutput output) { }
 	}
 
 	public class SaveCommand
@@ -47,12 +45,9 @@ namespace UnityEngine.WiiU
 	public static class ErrorViewer
 	{
 		public enum InvokeResult { NONE, Button, LeftButton, RightButton }
-		/// <summary>Every error the viewer showed, as its text.</summary>
-		public static readonly List<string> Shown = new List<string>();
 		public static InvokeResult Invoke(ErrorViewerArg arg)
 		{
 			string text = arg.errorType == ErrorViewerArg.ErrorType.TYPE_A ? "Error Code: " + arg.errorCode : arg.mainText;
-			Shown.Add(text);
 			Console.WriteLine("[ErrorViewer] " + text);
 			return InvokeResult.Button;
 		}
@@ -64,7 +59,7 @@ namespace UnityEngine.WiiU
 		GAMEPAD_BUTTON_ZL, GAMEPAD_BUTTON_ZR, GAMEPAD_BUTTON_PLUS, GAMEPAD_BUTTON_MINUS, GAMEPAD_BUTTON_UP,
 		GAMEPAD_BUTTON_DOWN, GAMEPAD_BUTTON_LEFT, GAMEPAD_BUTTON_RIGHT, GAMEPAD_BUTTON_STICK_R
 	}
-	public enum GamePadError { GAMEPAD_ERR_NONE, GAMEPAD_ERR_NO_CONTROLLER }
+	public enum GamePadError { GAMEPAD_ERR_NONE }
 
 	public enum ProControllerButton
 	{
@@ -83,7 +78,7 @@ namespace UnityEngine.WiiU
 		kRemoteButtonOne, kRemoteButtonTwo, kRemoteButtonPlus, kRemoteButtonMinus
 	}
 	public enum RemoteError { kRemoteErrorNone, kRemoteErrorNoController }
-	public enum RemoteDevType { kRemoteDevUnknown, kRemoteDevCore, kRemoteDevClassic, kRemoteDevProController }
+	public enum RemoteDevType { kRemoteDevUnknown, kRemoteDevClassic, kRemoteDevProController }
 
 	/// <summary>Buttons held now and in the frame before: a press is triggered when it is held now and
 	/// was not before, the same however often it is read in a frame.</summary>
@@ -143,7 +138,7 @@ namespace UnityEngine.WiiU
 		internal static void NextFrame()
 		{
 			access.state.buttons.NextFrame();
-			foreach (Remote r in Remote.channels) { r.state.buttons.NextFrame(); r.state.pro.buttons.NextFrame(); r.state.classic.buttons.NextFrame(); }
+			foreach (Remote r in Remote.channels) r.state.pro.buttons.NextFrame();
 		}
 
 		internal static void Release()
