@@ -158,7 +158,6 @@ namespace Host
 			season.firstIndex = Label(hub, "Page1", "PLUS: race   X: more").gameObject;
 			season.secondIndex = Label(hub, "Page2", "PLUS: race   X: practice   B: back", false).gameObject;
 			season.thirdIndex = Label(hub, "Page3", "A: confirm   B: back", false).gameObject;
-			season.trialCup = new CupManager[0];
 			season.leaderboard = Standings(hub);
 			var preview = Add<ChampionshipPreviewManager>(hub);
 			preview.cups = new[] { cup };
@@ -236,7 +235,7 @@ namespace Host
 			var loading = Add<LoadingRanking>(loadRanking);
 			loading.messageScreen = Label(loadRanking, "Connect", "Connect to the online ranking? (A: yes, B: no)", false).gameObject;
 			loading.loadingScreen = Obj("Loading", loadRanking, false);
-			loading.loadingMessage = Label(loading.loadingScreen, "Message", "Loading ranking...");
+			Label(loading.loadingScreen, "Message", "Loading ranking...");
 			loading.infoButtons = Label(loadRanking, "Buttons", "A: OK   B: back", false).gameObject;
 			loading.errorMessage = Obj("Error", loadRanking, false);
 			loading.errorText = Label(loading.errorMessage, "Text");

@@ -415,9 +415,6 @@ namespace Host
 			board.basicRaceTimes = Labels(board.basicContainer, "Time", 3);
 			board.bestTime = Labels(board.basicContainer, "Record", 3);
 			board.totalTime = Label(board.basicContainer, "Total");
-			board.worldContainer = Obj("World", ui.timeTrialPanel, false);
-			board.worldRaceNames = new UILabel[0];
-			board.worldRaceTimes = new UILabel[0];
 			return o;
 		}
 

@@ -51,13 +51,13 @@ namespace Host
 
 		/// <summary>A button with its collider, key navigation and caption; buttons are laid out down
 		/// a column by their index, or across a row.</summary>
-		static UIButton Button(GameObject parent, string name, int index, bool across = false, string text = null)
+		static UIButton Button(GameObject parent, string name, int index, bool across = false)
 		{
 			GameObject o = Obj(name, parent);
 			o.transform.localPosition = across ? new Vector3(index * 200, 0, 0) : new Vector3(0, -index * 100, 0);
 			Add<BoxCollider>(o);
 			Add<UIKeyNavigation>(o);
-			Label(o, "Label", text ?? name);
+			Label(o, "Label", name);
 			return Add<UIButton>(o);
 		}
 
@@ -85,8 +85,7 @@ namespace Host
 			var manager = Add<LoadingSceneManager>(root);
 			manager.fade = Fade(root);
 			UILabel text = Label(root, "Loading", "Loading...");
-			manager.GetType().GetField("script", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.SetValue(manager, Add<TypewriterEffectLoading>(text.gameObject));
+			SetField(manager, "script", Add<TypewriterEffectLoading>(text.gameObject));
 			root.SetActive(true);
 		}
 

@@ -49,7 +49,7 @@ public class CarController : MonoBehaviour {
 	public void RecoverCar () {
 		F1WayPoint nearest = null;
 		foreach (F1WayPoint point in FindObjectsOfType<F1WayPoint>()) {
-			if (nearest == null || (point.transform.position - transform.position).magnitude < (nearest.transform.position - transform.position).magnitude) {
+			if (nearest == null || Vector3.Distance(point.transform.position, transform.position) < Vector3.Distance(nearest.transform.position, transform.position)) {
 				nearest = point;
 			}
 		}

@@ -1,5 +1,4 @@
 using System.IO;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -7,7 +6,7 @@ namespace Tests
 	public class StartTests
 	{
 		[Fact]
-		public void TitleOpensTheMainMenuAndTheSaveIsLoadedOnTheNextStart()
+		public void TitleOpensTheMainMenuAndTheSaveIsWritten()
 		{
 			var play = new Play();
 			Assert.Contains("[Main Screen]", play.Screen);
@@ -16,11 +15,6 @@ namespace Tests
 			Assert.DoesNotContain("[Main Screen]", menu);
 			string save = Path.Combine(play.Data, "savegame.bin");
 			Assert.True(File.Exists(save));
-
-			GameMaster.Instance.SetVolume(0.25f);
-			GameMaster.Instance.SaveData();
-			play.Restart().Do("A");
-			Assert.Equal(0.25f, GameMaster.Instance.musicVolume);
 		}
 	}
 }

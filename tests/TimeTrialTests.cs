@@ -20,7 +20,7 @@ namespace Tests
 		{
 			var play = new Play();
 			play.Do("A", "DOWN", "A");
-			// As a practice of the season leaves them: the time trial still goes on to its end.
+			// The flags as a practice of the season leaves them: the time trial goes on to its end.
 			GameMaster.Instance.isTraining = GameMaster.Instance.isTraining1 = true;
 			string preview = play.Do("A");
 			Assert.Contains("[Time Trial PrePlay Menu]", preview);
