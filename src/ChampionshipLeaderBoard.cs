@@ -218,10 +218,10 @@ public class ChampionshipLeaderBoard : MonoBehaviour {
 			if(gameManager.GameplayMode == GameMode.Multiplayer) {
 				if(gp) {
 					// GetPlayerNumber is treated as 1-based. playerColors has 4 entries, so only
-					// player numbers 1 to 4 index it.
-					playerColor = playerColors[gp.GetPlayerNumber(i) - 1];
+					// player numbers 1 to 4 index it; the other rows are white.
+					playerColor = gp.GetPlayerNumber(i) <= playerColors.Length ? playerColors[gp.GetPlayerNumber(i) - 1] : Color.white;
 				} else {
-					playerColor = playerColors[i];
+					playerColor = i < playerColors.Length ? playerColors[i] : Color.white;
 				}
 			} else {
 				int raceCircuit = 0;
@@ -606,7 +606,7 @@ public class ChampionshipLeaderBoard : MonoBehaviour {
 		totalPoints[to].color = tempColor;
 		numbers[to].color = tempColor;
 		
-		if(gameManager.cType == CupType.Cup && !gameMaster.isTraining1) {
+		if(gameManager.cType == CupType.Cup && !(gameMaster.TwoPlayers ? gameMaster.isTraining1 : gameMaster.isTraining)) {
 			int tempOrder = gameManager.lastPlayersOrder[from];
 			
 			gameManager.lastPlayersOrder[from] = gameManager.lastPlayersOrder[to];

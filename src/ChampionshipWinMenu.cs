@@ -48,7 +48,7 @@ public class ChampionshipWinMenu : MonoBehaviour {
 	void Update() {
 		if(menuManager.Confirm()) {
 			// Speedy cups have no unlock panel and move on directly. Other cups show the panel on
-			// the first confirm and advance on the second. Both paths clear lastPlayersOrder.
+			// the first confirm and advance on the second. Every path clears lastPlayersOrder.
 			if(gameManager.Cup.difficulty != Difficulty.Speedy) {
 				if(hasToDo) {
 					if(!unlocksScreen) {
@@ -69,6 +69,9 @@ public class ChampionshipWinMenu : MonoBehaviour {
 					}
 				} else {
 					OnScreenLog.Add("ChampionshipMenu: no desbloqueado nada");
+					for(int i = 0; i < gameManager.lastPlayersOrder.Length;i++) {
+						gameManager.lastPlayersOrder[i] = 0;
+					}
 					menuManager.ChangeMenu(menuBehaviour._nextMenu[0],true);
 				}
 			} else {

@@ -11,7 +11,7 @@ public class GameManager : ScriptableObject {
 		get{
 			if(GameManager.instance == null)
 			{
-				instance = new GameManager();
+				instance = (GameManager)ScriptableObject.CreateInstance(typeof(GameManager));
 			}
 
 			return instance;
@@ -58,7 +58,9 @@ public class GameManager : ScriptableObject {
 	private bool commonUploaded;
 	
 	
-	public GameManager(){
+	// The engine forbids reading saved settings in a ScriptableObject constructor, so the set-up runs
+	// in OnEnable, which CreateInstance calls.
+	void OnEnable(){
 		// The player name falls back to "Player" when the console account name is empty.
 		if(UnityEngine.WiiU.Core.accountName != string.Empty){
 			playerName = UnityEngine.WiiU.Core.accountName;
@@ -142,7 +144,7 @@ public class GameManager : ScriptableObject {
                 }
                 else
                 {
-                    TimeString = string.Format("{0:00}:{1:00}:{2:0}", tM, tS, tH);
+                    TimeString = string.Format("{0:00}:{1:00}:{2:0}", tM, tS, Math.Floor(tH / 10));
                 }
             }
             else
@@ -530,9 +532,8 @@ public class GameManager : ScriptableObject {
 	//-------------------------------------------------		
 	public void UpdateDifficulty(){
 		lastUnlock = (Difficulty)LastUnlockInt;
-		// The time-trial array becomes the same array as HighScore, so a change to one is seen in
-		// the other.
-		timeTrialTimes = HighScore;
+		// The best times are copied into the twelve track slots; the two arrays stay apart.
+		HighScore.CopyTo(timeTrialTimes, 0);
 	}
 	//-------------------------------------------------
 

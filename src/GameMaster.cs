@@ -62,9 +62,10 @@ public class GameMaster : MonoBehaviour
     /// <summary>
     /// Field initializers run before this body, so _circuitOrder and _circuitPoints (20 entries
     /// each) already exist when the loops below clear them. The values set here are defaults, and
-    /// LoadData runs last so stored progress can replace them.
+    /// LoadData runs last so stored progress can replace them. The engine allows its API only from
+    /// Awake on, not in a component's constructor.
     /// </summary>
-    public GameMaster()
+    void Awake()
     {
 
         // The frame rate is assigned only when it differs from the current target.
@@ -229,7 +230,7 @@ public class GameMaster : MonoBehaviour
         finalPosition = 0;
         finalPosition2 = 0; 
 
-        // LoadData must stay last in this constructor. Moving it earlier would let the defaults
+        // LoadData must stay last in Awake. Moving it earlier would let the defaults
         // above overwrite the loaded progress.
         LoadData();
 
@@ -286,12 +287,14 @@ public class GameMaster : MonoBehaviour
         _carBrake = new int[4];
         _carKers = new int[4];
         _carDrag = new int[4];
+        _carTraction = new int[4];
         _saveCarPoints = 0;
         _saveCarMaxSpeed = 1;
         _saveCarAcceleration = 1;
         _saveCarBrake = 1;
         _saveCarKers = 1;
         _saveCarDrag = 1;
+        _saveCarTraction = 1;
 
         // time trial
         _timeTrial1 = new float[3];
@@ -328,12 +331,14 @@ public class GameMaster : MonoBehaviour
         _saveCarBrake1 = 1;
         _saveCarKers1 = 1;
         _saveCarDrag1 = 1;
+        _saveCarTraction1 = 1;
         _saveCarPoints2 = 0;
         _saveCarMaxSpeed2 = 1;
         _saveCarAcceleration2 = 1;
         _saveCarBrake2 = 1;
         _saveCarKers2 = 1;
         _saveCarDrag2 = 1;
+        _saveCarTraction2 = 1;
 
         // race end
         _finishedRace = false;
@@ -428,6 +433,7 @@ public class GameMaster : MonoBehaviour
         _carBrake = new int[4];
         _carKers = new int[4];
         _carDrag = new int[4];
+        _carTraction = new int[4];
         for (int i = 0; i < _carMaxSpeed.Length; i++)
         {
             _carMaxSpeed[i] = 5;
@@ -435,6 +441,7 @@ public class GameMaster : MonoBehaviour
             _carBrake[i] = 5;
             _carKers[i] = 5;
             _carDrag[i] = 5;
+            _carTraction[i] = 1;
         }
         _saveCarPoints = 0;
         _saveCarMaxSpeed = 1;
@@ -442,6 +449,7 @@ public class GameMaster : MonoBehaviour
         _saveCarBrake = 1;
         _saveCarKers = 1;
         _saveCarDrag = 1;
+        _saveCarTraction = 1;
 
         // time trial
         _timeTrial1 = new float[3];
@@ -570,9 +578,8 @@ public class GameMaster : MonoBehaviour
     }
 
     /// <summary>
-    /// Cup indices 0 to 4 map to the PlayerPrefs keys "Easy" through "Speedy". The stored int is
-    /// compared against the cup index itself, and a missing key reads as 0, so cup 0 always passes.
-    /// For example, cup 1 with a stored value of 1 gives 1 &lt;= 1, which is true.
+    /// Cup indices 0 to 4 map to the PlayerPrefs keys "Easy" through "Speedy". A cup counts as
+    /// unlocked when its stored flag is 1; cup 0 always passes.
     /// </summary>
     public bool CheckCup(int cup)
     {
@@ -604,7 +611,7 @@ public class GameMaster : MonoBehaviour
             break;
         }
 
-        if (cup <=  PlayerPrefs.GetInt(cupS))
+        if (cup == 0 || PlayerPrefs.GetInt(cupS) == 1)
         {
             Debug.Log("GameMaster: checking if " + cupS + " cup is unlocked. Result: true");
             goCup = true;

@@ -167,12 +167,12 @@ public class PlayerProgression {
     }
 
     /// <summary>
-    /// Unlike ResetPlayerProgression, this replaces dataInstance, clears the single-player values
-    /// held by GameMaster, and then writes straight to storage.
+    /// Unlike ResetPlayerProgression, this replaces dataInstance, clears the progress held by
+    /// GameMaster (all but the volumes), and then writes straight to storage.
     /// </summary>
     public static void EraseSave() {
-        // A new instance already holds zeroed arrays. The explicit assignments below matter only
-        // for the non-zero defaults: session 1, upgrade levels 1, and the two volumes.
+        // SaveData serializes GameMaster's values, so the defaults are set there: session 1,
+        // upgrade levels 1 and the rest 0.
         dataInstance = new PlayerProgression();
         GameMaster.Instance.lastUnlock = 0;
         for (int i = 0; i < GameMaster.Instance.timeTrial.Length; i++) {
@@ -181,87 +181,87 @@ public class PlayerProgression {
         // allWin is cleared on GameMaster rather than on dataInstance, because SaveData reads it
         // from GameMaster.
         GameMaster.Instance.allWin = false;
-        dataInstance.raceCircuit = 0;
-        dataInstance.lastUnlockedCircuit = 0;
-        dataInstance.championshipSession = 1;
-        for (int i = 0; i < dataInstance.circuitOrder.Length; i++) {
-            dataInstance.circuitOrder[i] = 0;
+        GameMaster.Instance.raceCircuit = 0;
+        GameMaster.Instance.lastUnlockedCircuit = 0;
+        GameMaster.Instance.championshipSession = 1;
+        for (int i = 0; i < GameMaster.Instance.circuitOrder.Length; i++) {
+            GameMaster.Instance.circuitOrder[i] = 0;
         }
 
-        for (int i = 0; i < dataInstance.circuitPoints.Length; i++) {
-            dataInstance.circuitPoints[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.circuitPoints.Length; i++) {
+            GameMaster.Instance.circuitPoints[i] = 0;
         }
-        dataInstance.saveCarPoints = 0;
-        dataInstance.saveCarMaxSpeed = 1;
-        dataInstance.saveCarAcceleration = 1;
-        dataInstance.saveCarBrake = 1;
-        dataInstance.saveCarKers = 1;
-        dataInstance.saveCarDrag = 1;
-        dataInstance.saveCarTraction = 1;
+        GameMaster.Instance.saveCarPoints = 0;
+        GameMaster.Instance.saveCarMaxSpeed = 1;
+        GameMaster.Instance.saveCarAcceleration = 1;
+        GameMaster.Instance.saveCarBrake = 1;
+        GameMaster.Instance.saveCarKers = 1;
+        GameMaster.Instance.saveCarDrag = 1;
+        GameMaster.Instance.saveCarTraction = 1;
 
         // MULTIPLAYER RESET DATA
-        for (int i = 0; i < dataInstance.timeTrial1.Length; i++) {
-            dataInstance.timeTrial1[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial1.Length; i++) {
+            GameMaster.Instance.timeTrial1[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial2.Length; i++) {
-            dataInstance.timeTrial2[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial2.Length; i++) {
+            GameMaster.Instance.timeTrial2[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial3.Length; i++) {
-            dataInstance.timeTrial3[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial3.Length; i++) {
+            GameMaster.Instance.timeTrial3[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial4.Length; i++) {
-            dataInstance.timeTrial4[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial4.Length; i++) {
+            GameMaster.Instance.timeTrial4[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial5.Length; i++) {
-            dataInstance.timeTrial5[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial5.Length; i++) {
+            GameMaster.Instance.timeTrial5[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial6.Length; i++) {
-            dataInstance.timeTrial6[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial6.Length; i++) {
+            GameMaster.Instance.timeTrial6[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial7.Length; i++) {
-            dataInstance.timeTrial7[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial7.Length; i++) {
+            GameMaster.Instance.timeTrial7[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial8.Length; i++) {
-            dataInstance.timeTrial8[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial8.Length; i++) {
+            GameMaster.Instance.timeTrial8[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial9.Length; i++) {
-            dataInstance.timeTrial9[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial9.Length; i++) {
+            GameMaster.Instance.timeTrial9[i] = 0;
         }
-        for (int i = 0; i < dataInstance.timeTrial10.Length; i++) {
-            dataInstance.timeTrial10[i] = 0;
+        for (int i = 0; i < GameMaster.Instance.timeTrial10.Length; i++) {
+            GameMaster.Instance.timeTrial10[i] = 0;
         }
 
         // Track
-        dataInstance.raceCircuit1 = 0;
-        dataInstance.championshipSession1 = 1;
-        dataInstance.circuitOrder1 = new int[20];
-        dataInstance.circuitPoints1 = new int[20];
-        for (int i = 0; i < dataInstance.circuitOrder1.Length; i++) {
-            dataInstance.circuitOrder1[i] = 0;
-            dataInstance.circuitPoints1[i] = 0;
+        GameMaster.Instance.raceCircuit1 = 0;
+        GameMaster.Instance.championshipSession1 = 1;
+        GameMaster.Instance.circuitOrder1 = new int[20];
+        GameMaster.Instance.circuitPoints1 = new int[20];
+        for (int i = 0; i < GameMaster.Instance.circuitOrder1.Length; i++) {
+            GameMaster.Instance.circuitOrder1[i] = 0;
+            GameMaster.Instance.circuitPoints1[i] = 0;
         }
 
-        dataInstance.saveCarPoints1 = 0;
-        dataInstance.saveCarMaxSpeed1 = 1;
-        dataInstance.saveCarAcceleration1 = 1;
-        dataInstance.saveCarBrake1 = 1;
-        dataInstance.saveCarKers1 = 1;
-        dataInstance.saveCarDrag1 = 1;
-        dataInstance.saveCarTraction1 = 1;
+        GameMaster.Instance.saveCarPoints1 = 0;
+        GameMaster.Instance.saveCarMaxSpeed1 = 1;
+        GameMaster.Instance.saveCarAcceleration1 = 1;
+        GameMaster.Instance.saveCarBrake1 = 1;
+        GameMaster.Instance.saveCarKers1 = 1;
+        GameMaster.Instance.saveCarDrag1 = 1;
+        GameMaster.Instance.saveCarTraction1 = 1;
 
-        dataInstance.saveCarPoints2 = 0;
-        dataInstance.saveCarMaxSpeed2 = 1;
-        dataInstance.saveCarAcceleration2 = 1;
-        dataInstance.saveCarBrake2 = 1;
-        dataInstance.saveCarKers2 = 1;
-        dataInstance.saveCarDrag2 = 1;
-        dataInstance.saveCarTraction2 = 1;
+        GameMaster.Instance.saveCarPoints2 = 0;
+        GameMaster.Instance.saveCarMaxSpeed2 = 1;
+        GameMaster.Instance.saveCarAcceleration2 = 1;
+        GameMaster.Instance.saveCarBrake2 = 1;
+        GameMaster.Instance.saveCarKers2 = 1;
+        GameMaster.Instance.saveCarDrag2 = 1;
+        GameMaster.Instance.saveCarTraction2 = 1;
 
         dataInstance.musicVolume = 0.5f;
         dataInstance.effectsVolume = 1.0f;
 
-        // SaveData serializes GameMaster's values, not the fields set above. Only the GameMaster
-        // fields cleared in this method are reset on disk.
+        // SaveData serializes GameMaster's values, so the volumes set above on dataInstance are
+        // not written.
         SaveData();
     }
 
@@ -284,18 +284,19 @@ public class PlayerProgression {
         var freeSpace = 0L;
         var res = cmd.GetFreeSpaceSize(ref freeSpace); // Check free space
         // A failed free-space query is only logged here, unlike in SaveData. freeSpace then stays
-        // 0, so the size check below fails and no file is read.
+        // 0, so the size check below fails and no new file is created.
         if (res != 0) {
             Debug.Log("WIIU LOADGAME - ERROR");
         }
         // At least 1 MiB is required even when the serialized data is smaller. For example, a 4
-        // KiB rawData still needs 1,048,576 bytes free, and a 2 MiB rawData needs 2 MiB.
+        // KiB rawData still needs 1,048,576 bytes free, and a 2 MiB rawData needs 2 MiB. Only
+        // creating the file needs the space: an existing save is read either way.
         var requiredSize = Mathf.Max(1024 * 1024, PlayerPrefsHelper.rawData.Length);
-        if (freeSpace < requiredSize) {
+        string filePath = Application.persistentDataPath + "/savegame.bin";
+        if (freeSpace < requiredSize && !File.Exists(filePath)) {
             Debug.Log("WIIU LOADGAME - NOT ENOUGHT FREE SPACE");
         }
         else {
-            string filePath = Application.persistentDataPath + "/savegame.bin";
             if (File.Exists(filePath)) {
                 FileStream stream = new FileStream(filePath, FileMode.OpenOrCreate);
                 byte[] byteSave = new byte[stream.Length];
@@ -320,9 +321,9 @@ public class PlayerProgression {
             } 
         }
 
-        // This runs on every path, including the not-enough-space path. In that case all keys were
-        // deleted above, so the ints read back as 0 and the two volumes take their fallback
-        // values.
+        // This runs on every path, including the not-enough-space path. In that case there is no
+        // save and all keys were deleted above, so the ints read back as 0 and the two volumes take
+        // their fallback values.
         LoadDataInstanceFromPlayerPrefs();
 
         GameMaster.Instance.lastUnlock = dataInstance.lastUnlock;

@@ -49,6 +49,10 @@ public class TimeTrialLaps : MonoBehaviour
 		// Zero or negative times are ignored and do not take a slot.
 		if(time > 0)
 		{
+			// A lap without a ghost time shows no difference from an earlier lap
+			auxDifference = 0;
+			previous = 0f;
+
 			// Set a formated string for the time label
 			labels[usedSlots].text = gameManager.FormatTime(time, true, 2, false);
 

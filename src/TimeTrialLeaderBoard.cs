@@ -28,6 +28,8 @@ public class TimeTrialLeaderBoard : MonoBehaviour {
 		if(gameMaster.gameType == GameType.F1){
 			int auxDifficulty = (int)gameManager.Cup.difficulty;
 			for(int i = 0; i < gameMaster.timeTrialActual.Length;i++){
+				// A lap that was not run holds zero and leaves its record as it is.
+				if(gameMaster.timeTrialActual[i] <= 0) continue;
 				// Difficulty 0 to 9 picks timeTrial1 to timeTrial10; any other value leaves the
 				// records untouched.
 				switch(auxDifficulty){

@@ -48,6 +48,14 @@ namespace Tests
 			Assert.True(string.CompareOrdinal(better, best) < 0, better + " < " + best);
 
 			Assert.Equal(better, Races.Line(play.Restart().Do("A", "DOWN", "A", "A"), "BestTime"));
+
+			// A cup of two laps leaves the record of the third lap as it is.
+			float third = GameMaster.Instance.timeTrial1[2];
+			GameManager.Instance.Laps = 2;
+			Run(play, 10, 0);
+			Assert.Equal(0, GameMaster.Instance.timeTrialActual[2]);
+			Assert.True(third > 0);
+			Assert.Equal(third, GameMaster.Instance.timeTrial1[2]);
 		}
 	}
 }

@@ -59,7 +59,13 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(Type t) { return (ScriptableObject)Activator.CreateInstance(t); }
+		/// <summary>Creates the object, then sends it OnEnable as the engine does.</summary>
+		public static ScriptableObject CreateInstance(Type t)
+		{
+			var o = (ScriptableObject)Activator.CreateInstance(t);
+			t.GetMethod("OnEnable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(o, null);
+			return o;
+		}
 	}
 
 	public class GameObject : Object
