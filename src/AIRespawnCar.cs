@@ -58,9 +58,9 @@ public class AIRespawnCar : MonoBehaviour {
 					if (cameraRig.gameCameras [i].gameObject.activeSelf == true) {
 						Vector3 viewPos = cameraRig.gameCameras [i].WorldToViewportPoint (transform.position);
 						// The viewport test widens the screen by outCameraRange on each side; z >=
-						// 0 drops points behind the camera. With range 1, x from -1 to 1 counts as
+						// 0 drops points behind the camera. With range 1, x from -1 to 2 counts as
 						// visible.
-						if (viewPos.x > -outCameraRange && viewPos.x < outCameraRange && viewPos.y > -outCameraRange && viewPos.y < outCameraRange && viewPos.z >= 0) {
+						if (viewPos.x > -outCameraRange && viewPos.x < 1 + outCameraRange && viewPos.y > -outCameraRange && viewPos.y < 1 + outCameraRange && viewPos.z >= 0) {
 							canCount = false;
 							break;
 						}

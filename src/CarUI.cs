@@ -209,7 +209,7 @@ public class CarUI : MonoBehaviour {
 			slotIndex = 3;
 		} else if ( auxRPM > 0.5f && auxRPM <= 0.65f ) {
 			slotIndex = 4;
-		} else if ( auxRPM > 0.65f && auxRPM < 0.8f ) {
+		} else if ( auxRPM > 0.65f && auxRPM <= 0.8f ) {
 			slotIndex = 5;
 		} else if ( auxRPM > 0.8f && auxRPM <= 0.95f ) {
 			slotIndex = 6;

@@ -66,7 +66,7 @@ public class CountLap : MonoBehaviour
 
 		for (int i = 0; i < playerLaps.Length; i++)
 		{
-			if (i > globalPlayers)
+			if (i >= globalPlayers)
 			{
 				playerLaps[i].SetActive(false);
 			}
@@ -286,7 +286,7 @@ public class CountLap : MonoBehaviour
                     // Cues elsewhere play at one and a half times the effects volume, with beeps
                     // at half.
                     NGUITools.PlaySound(soundBank.publicAmbient, GameMaster.Instance.effectsVolume * 0.75f, 1, true);
-                    NGUITools.PlaySound(soundBank.publicStart[Random.Range(0, soundBank.publicStart.Length - 1)], GameMaster.Instance.effectsVolume * 1.5f);
+                    NGUITools.PlaySound(soundBank.publicStart[Random.Range(0, soundBank.publicStart.Length)], GameMaster.Instance.effectsVolume * 1.5f);
 
                     publicStart = true;
                 }
@@ -310,7 +310,7 @@ public class CountLap : MonoBehaviour
 				// The race has just started. CountDown(-1) sets started, so this "go" sound plays
 				// only once.
 				NGUITools.PlaySound(soundBank.finalBip, GameMaster.Instance.effectsVolume / 2);
-				NGUITools.PlaySound(soundBank.go[Random.Range(0, soundBank.go.Length - 1)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
+				NGUITools.PlaySound(soundBank.go[Random.Range(0, soundBank.go.Length)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
 				CountDown(-1);
 			}
 		}
@@ -338,7 +338,7 @@ public class CountLap : MonoBehaviour
                     {
                         if (!hurryUp)
                         {
-                            NGUITools.PlaySound(soundBank.hurryUp[Random.Range(0, soundBank.hurryUp.Length - 1)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
+                            NGUITools.PlaySound(soundBank.hurryUp[Random.Range(0, soundBank.hurryUp.Length)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
                             hurryUp = true;
                         }
                         ReverseCountDown((int)lastPlayerTimer);
@@ -364,7 +364,7 @@ public class CountLap : MonoBehaviour
         if (count < 0)
         {
             raceManager.IsRaceFinished = true;
-            NGUITools.PlaySound(soundBank.timeOut[Random.Range(0, soundBank.timeOut.Length - 1)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
+            NGUITools.PlaySound(soundBank.timeOut[Random.Range(0, soundBank.timeOut.Length)], GameMaster.Instance.effectsVolume + GameMaster.Instance.effectsVolume / 2);
         }
         else
         {

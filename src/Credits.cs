@@ -54,7 +54,7 @@ public class Credits : MonoBehaviour {
 		AudioListener.volume = 1.0f;
 		
 		wiiuInputs = new PlayerInput[4];
-		// Wii U controllers use joy numbers 2-5. The poll loop below skips the last one.
+		// Wii U controllers use joy numbers 2-5.
 		for(int i = 2; i < 6;i++) {
 			wiiuInputs[i-2] = new PlayerInput(true,i);
 		}
@@ -65,7 +65,7 @@ public class Credits : MonoBehaviour {
 		gpSound.Play();
 		
 		GetComponent<AudioSource>().Play();
-		for(int i = 0; i < backgrounds.Length-1;i++) {
+		for(int i = 0; i < backgrounds.Length;i++) {
 			backgrounds[i].GetComponent<TweenAlpha>().duration = backgroundFadeSpeed;
 		}
 	}
@@ -77,7 +77,7 @@ public class Credits : MonoBehaviour {
 			gpSound.volume -= 0.05f;
 		}
 		bool readControllers = false;
-		for(int i = 0; i < wiiuInputs.Length-1; i++) {
+		for(int i = 0; i < wiiuInputs.Length; i++) {
 			if(!readControllers) {
 				readControllers = wiiuInputs[i].Confirm();
 			}

@@ -222,8 +222,8 @@ public class GameplayUIManager : MonoBehaviour {
         case GameMode.Championship:
           // In an F1 championship the first exit slides the results panel away and shows the
           // championship leaderboard; exitActive is cleared and restored two seconds later by
-          // CanExit, so the second exit is what fades out.
-          if (!leaderBoard) {
+          // CanExit, so the second exit is what fades out. Other game types fade out at once.
+          if (!leaderBoard && gameMaster.gameType == GameType.F1) {
             if (gameMaster.gameType == GameType.F1) {
               if (gameMaster.TwoPlayers) {
                 if (gameMaster.isTraining1) {

@@ -42,6 +42,6 @@ public class HumanCarUI : MonoBehaviour
 		if(moveCameraWithSpeed)
 			 targetTransform.localPosition = Vector3.Lerp(targetTransform.localPosition, 
 			                               				  new Vector3(0, 0, carEngine.SpeedAsKM / distance), 
-			                               				  Time.time);
+			                               				  Time.deltaTime);
 	}
 }

@@ -31,9 +31,8 @@ public class LoadingSceneManager : MonoBehaviour {
 		}
 
 		//Cuando termine de cargar, cargar la escena para jugar
-		if(script.Done){
-			// This is queued again on every frame while Done is true, so the scene load may be
-			// requested several times before it happens.
+		if(script.Done && !IsInvoking("ChangeLevel")){
+			// Queued once; Done stays true until the scene changes.
 			Invoke("ChangeLevel", 0.1f);
 		}
 	}

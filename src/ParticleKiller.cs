@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class ParticleKiller : MonoBehaviour {
 	public float timeAlive;
-	// Use this for initialization
-	void Start () {
+	// Runs on every enable, so an effect used again is ended again
+	void OnEnable () {
 		Invoke("KillMe", timeAlive);
 	}
 	

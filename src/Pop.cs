@@ -32,7 +32,7 @@ public class Pop : MonoBehaviour
                 intTimer = AnimationSpeed;
                 // Each step shifts the texture by an eighth, so 8 steps make one full width. For
                 // example, AnimationSpeed 0.1 gives one cycle per 0.8 s.
-                offset += 0.125f;
+                offset += ToLeft ? -0.125f : 0.125f;
                 GetComponent<Renderer>().material.mainTextureOffset
                      = new Vector2(offset, GetComponent<Renderer>().material.mainTextureOffset.y);
             }

@@ -92,8 +92,8 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
         // Race_Manager may register them after Start runs.
         if (!racersFound)
         {
-            // Both operands test Player1, so the Player2 lookup below runs without any null check
-            // of its own.
+            // The lookup starts once Player1 is registered; Player2 is looked up once it is
+            // registered too.
             if (_RaceManager.Player1 != null || _RaceManager.Player1 != null)
             {
            
@@ -103,15 +103,16 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
                     Player1 = P1.RacerDetail;
                 }
 
-                Racer_Register P2 = _RaceManager.Player2.gameObject.GetComponent(typeof(Racer_Register)) as Racer_Register;
+                Racer_Register P2 = _RaceManager.Player2 == null ? null : _RaceManager.Player2.gameObject.GetComponent(typeof(Racer_Register)) as Racer_Register;
                 if (P2 != null)
                 {
                     Player2 = P2.RacerDetail;
                 }
 
                 // Set even if a player has no Racer_Register, so a missing register is never
-                // retried and that player's detail stays null.
-                racersFound = true;
+                // retried and that player's detail stays null; until Player2 is registered the
+                // lookup runs again.
+                racersFound = _RaceManager.Player2 != null;
             }
         }
 
@@ -198,14 +199,15 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
             {
                 // Window IDs must be unique per frame; the 800s are placement, the 850s lap time,
                 // the 900s wrong-way.
-                windowPlacementP1 = GUI.Window(800, windowPlacementP1, RenderPlacementWindowP1, string.Empty, "PlacementWindowStyle");
-                windowPlacementP2 = GUI.Window(801, windowPlacementP2, RenderPlacementWindowP2, string.Empty, "PlacementWindowStyle");
+                // A player not resolved yet, or without a Racer_Register, has no windows.
+                if (Player1 != null) windowPlacementP1 = GUI.Window(800, windowPlacementP1, RenderPlacementWindowP1, string.Empty, "PlacementWindowStyle");
+                if (Player2 != null) windowPlacementP2 = GUI.Window(801, windowPlacementP2, RenderPlacementWindowP2, string.Empty, "PlacementWindowStyle");
             }
 
             if (_ShowTimeWindow == true)
             {
-                windowTimeP1 = GUI.Window(850, windowTimeP1, RenderLapWindowP1, string.Empty, "LapWindowStyle");
-                windowTimeP2 = GUI.Window(851, windowTimeP2, RenderLapWindowP2, string.Empty, "LapWindowStyle");
+                if (Player1 != null) windowTimeP1 = GUI.Window(850, windowTimeP1, RenderLapWindowP1, string.Empty, "LapWindowStyle");
+                if (Player2 != null) windowTimeP2 = GUI.Window(851, windowTimeP2, RenderLapWindowP2, string.Empty, "LapWindowStyle");
             }
 
 
@@ -234,14 +236,12 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
                 windowCheckPointTimer = GUI.Window(5, windowCheckPointTimer, RenderCheckPointTimer, string.Empty, "LapWindowStyle");
             }
 
-            // Player1 and Player2 are read here without a null check, so both must have been
-            // resolved in Update before this runs.
-            if (Player1.RacerWrongWay == true)
+            if (Player1 != null && Player1.RacerWrongWay == true)
             {
                 windowWrongP1 = GUI.Window(900, windowWrongP1, RenderWrongWayWindowP1, string.Empty, "TransparentWindow");
             }
 
-            if (Player2.RacerWrongWay == true)
+            if (Player2 != null && Player2.RacerWrongWay == true)
             {
                 windowWrongP2 = GUI.Window(901, windowWrongP2, RenderWrongWayWindowP2, string.Empty, "TransparentWindow");
             }
@@ -599,8 +599,8 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
             float RaceTimeMins = t.Minutes;
             float RaceTimeSecs = t.Seconds;
             // The fraction is two digits worth of hundredths, 83.456 s gives 45.6, and the formats
-            // round it, so 45.6 prints as "46". With one decimal the same value prints in full as
-            // "46", not as tenths.
+            // round it, so 45.6 prints as "46". With one decimal the same value prints as the
+            // tenths digit "4".
             float RaceTimeHundreths = (TimeValue * 100) % 100;
             if (ShowFraction == true)
             {
@@ -612,7 +612,7 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
                 }
                 else
                 {
-                    Result = String.Format("{0:00}:{1:00}:{2:0}", RaceTimeMins, RaceTimeSecs, RaceTimeHundreths);
+                    Result = String.Format("{0:00}:{1:00}:{2:0}", RaceTimeMins, RaceTimeSecs, Math.Floor(RaceTimeHundreths / 10));
                 }
 
             }

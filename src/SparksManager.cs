@@ -7,8 +7,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Children form a pool. The active ones are expected to occupy the first indices, so the next free
-/// one is child number used.
+/// Children form a pool; a new spark takes the first child that is not active.
 /// </summary>
 public class SparksManager : MonoBehaviour 
 {
@@ -57,8 +56,10 @@ public class SparksManager : MonoBehaviour
 		// If there are spare slots
 		if(used < count)
 		{
-			// Gets the next empty spot in the object hierarchy
-			targetSpark = transform.GetChild(used).gameObject;
+			// Gets the first empty spot in the object hierarchy
+			for(int i=count-1; i >= 0; i--)
+				if(!transform.GetChild(i).gameObject.activeSelf)
+					targetSpark = transform.GetChild(i).gameObject;
 			// Enable the spark object
 			targetSpark.SetActive(true);
 			// Apply the given transform values
