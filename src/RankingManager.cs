@@ -344,6 +344,9 @@ public class RankingManager : MonoBehaviour
             {
                 // Entries without common data get a generic name.
                 items[i].nnid.text = "Player";
+                items[i].nnid.color = Color.white;
+                items[i].score.color = Color.white;
+                items[i].position.color = Color.white;
             }
 
             // Scores are stored as seconds times 10000. For example, 83.4567 s is uploaded as

@@ -955,8 +955,8 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
     }
 
     /// <summary>
-    /// Appends params for children in the half-open range from begin to end. end must be below the
-    /// child count, so the range never reaches the last child.
+    /// Appends params for children in the half-open range from begin to end. end may be the child
+    /// count, so the range can reach the last child.
     /// </summary>
     public bool GetGetMetaListParamRange(ref List<WUNP_DATASTOREGETMETAPARAM> pGetMetaParamList, uint begin, uint end)
     {
@@ -981,9 +981,9 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
             return false;
         }
 
-        if (end >= childObjList.Count)
+        if (end > childObjList.Count)
         {
-            WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamRange Child Object Count <= end");
+            WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamRange Child Object Count < end");
             return false;
         }
 

@@ -831,9 +831,9 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 	}
 
 	/// <summary>
-	/// begin is inclusive and end exclusive. Because end must also be below the child count, the
-	/// last child can never be included. A span wider than the capacity is clamped, for example
-	/// begin 2 with capacity C stops at 2 + C.
+	/// begin is inclusive and end exclusive, so end may be the child count to include the last
+	/// child. A span wider than the capacity is clamped, for example begin 2 with capacity C stops
+	/// at 2 + C.
 	/// </summary>
 	public bool GetPostMetaDataListParamRange(ref List<WUNP_DATASTOREPOSTPARAM> pPostMetaDataParamList, UInt32 begin, UInt32 end)
 	{
@@ -857,9 +857,9 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetPostMetaDataListParamRange Child Object Count <= begin");
 			return false;
 		}
-		if (end >= childObjList.Count)
+		if (end > childObjList.Count)
 		{
-			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetPostMetaDataListParamRange Child Object Count <= end");
+			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetPostMetaDataListParamRange Child Object Count < end");
 			return false;
 		}
 		UInt32 addCount = (end - begin);
@@ -1077,7 +1077,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 			}
 			else
 			{
-				pChangeMetaParam.compareParam.period = (UInt16)m_ChangeMetaComparePeriod;
+				pChangeMetaParam.compareParam.period = 90;
 			}
 			// Compare tags are copied whenever the list is non-empty, whether or not the tags flag
 			// is set.
@@ -1178,8 +1178,8 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 	}
 
 	/// <summary>
-	/// Same exclusive-end rule as the post range builder: the last child is unreachable and the
-	/// span is clamped to BATCH_PROCESSING_CAPACITY.
+	/// Same exclusive-end rule as the post range builder: end may be the child count, and the span
+	/// is clamped to BATCH_PROCESSING_CAPACITY.
 	/// </summary>
 	public bool GetChangeMetaDataListParamRange(ref List<WUNP_DATASTORECHANGEMETAPARAM> pChangeMetaParamList, UInt32 begin, UInt32 end)
 	{
@@ -1201,9 +1201,9 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetChangeMetaDataListParamRange Child Object Count <= begin");
 			return false;
 		}
-		if (end >= childObjList.Count)
+		if (end > childObjList.Count)
 		{
-			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetChangeMetaDataListParamRange Child Object Count <= end");
+			WUNC_Core.WUNC_LOG("WUNC_DataStore_Uploader::GetChangeMetaDataListParamRange Child Object Count < end");
 			return false;
 		}
 		UInt32 addCount = (end - begin);

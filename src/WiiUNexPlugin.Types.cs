@@ -73,7 +73,7 @@ public partial class WiiUNexPlugin
 		List<string> list = new List<string>();
 		foreach (IntPtr ptr in ExchangeList<IntPtr>(src))
 		{
-			list.Add(new CppArray(ptr).ToStr().TrimEnd('\0'));
+			list.Add(new CppArray(ptr).ToStr());
 		}
 		return list;
 	}
@@ -358,7 +358,7 @@ public partial class WiiUNexPlugin
 			dataId = p.dataId;
 			ownerId = p.ownerId;
 			size = p.size;
-			name = new CppArray(p.name).ToStr().TrimEnd('\0');
+			name = new CppArray(p.name).ToStr();
 			dataType = p.dataType;
 			period = p.period;
 			metaBinary = ExchangeList<byte>(p.metaBinary);
@@ -896,7 +896,7 @@ public partial class WiiUNexPlugin
 		public WUNP_RANKING2COMMONDATA(IntPtr src)
 		{
 			WUNP_RANKING2COMMONDATA_INT p = ExchangePtrToStruct<WUNP_RANKING2COMMONDATA_INT>(src);
-			userName = new CppArray(p.userName).ToStr().TrimEnd('\0');
+			userName = new CppArray(p.userName).ToStr();
 			binaryData = ExchangeList<byte>(p.binaryData);
 		}
 
@@ -1045,7 +1045,7 @@ public partial class WiiUNexPlugin
 			contentId = p.contentId;
 			principalId = p.principalId;
 			contentBinary = ExchangeList<byte>(p.contentBinary);
-			contentMessage = new CppArray(p.contentMessage).ToStr().TrimEnd('\0');
+			contentMessage = new CppArray(p.contentMessage).ToStr();
 		}
 	}
 
@@ -1544,7 +1544,7 @@ public partial class WiiUNexPlugin
 			minParticipants = p.minParticipants;
 			participantNum = p.participantNum;
 			openParticipation = p.openParticipation != 0;
-			description = new CppArray(p.description).ToStr().TrimEnd('\0');
+			description = new CppArray(p.description).ToStr();
 			attributes = ExchangeList<uint>(p.attributes);
 		}
 	}

@@ -44,8 +44,8 @@ public struct CppArray
             return string.Empty;
         }
         // count is taken as the number of UTF-16 characters, which includes the terminator written
-        // by StringToIntPtr.
-        return Marshal.PtrToStringUni( ptr, count);
+        // by StringToIntPtr; the terminator is not part of the string.
+        return Marshal.PtrToStringUni( ptr, count).TrimEnd('\0');
 	}
 
 	//----

@@ -164,6 +164,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARangeOfChildrenEndingAtTheirCountTakesTheLastChild()
+		{
+			var upload = online.AddComponent<WUNC_DataStore_Upload>();
+			var download = online.AddComponent<WUNC_DataStore_Download>();
+			foreach (var kind in new[] { WUNC_DataStore_Upload.DSUPLOAD_OBJKIND.CHILD_UPLOAD, WUNC_DataStore_Upload.DSUPLOAD_OBJKIND.CHILD_CHANGEMETA })
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					GameObject child = new GameObject(kind + " " + i);
+					child.transform.parent = online.transform;
+					child.AddComponent<WUNC_DataStore_Upload>().ObjectKind = kind;
+					child.AddComponent<WUNC_DataStore_Download>().m_DataListObject = kind == WUNC_DataStore_Upload.DSUPLOAD_OBJKIND.CHILD_UPLOAD;
+				}
+			}
+			var posts = new List<WUNP_DATASTOREPOSTPARAM>();
+			var changes = new List<WUNP_DATASTORECHANGEMETAPARAM>();
+			var metas = new List<WUNP_DATASTOREGETMETAPARAM>();
+			Assert.True(upload.GetPostMetaDataListParamRange(ref posts, 1, 2));
+			Assert.True(upload.GetChangeMetaDataListParamRange(ref changes, 0, 2));
+			Assert.True(download.GetGetMetaListParamRange(ref metas, 0, 2));
+			Assert.Equal((1, 2, 2), (posts.Count, changes.Count, metas.Count));
+			Assert.False(upload.GetPostMetaDataListParamRange(ref posts, 1, 3));
+		}
+
+		[Fact]
 		public void PostedContentIsGotFromItsTopic()
 		{
 			var subscriber = online.AddComponent<WUNC_Subscriber>();
@@ -216,6 +241,13 @@ namespace Tests
 			WUPP_SESSION_SESSIONINFO info = Assert.Single(found);
 			Assert.Equal((6u, (ushort)3), (info.gameMode, info.maxParticipants));
 			Assert.Equal(session.GetSessionID(), info.sessionId);
+
+			// The generated system password comes back as its 16 characters, without the terminator.
+			string password = null;
+			var generate = new WUNA_PiaSession.GENERATE_SYSTEM_PASSWORD_ARG();
+			generate.callback = (ret, r, p) => password = p;
+			session.PiaSessionGenerateSystemPasswordAsync(generate);
+			Assert.Equal(16, Until(() => password).Length);
 
 			string left = null;
 			var leave = new WUNA_PiaSession.LEAVE_SESSION_ARG();
