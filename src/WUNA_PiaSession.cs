@@ -1139,7 +1139,10 @@ public class WUNA_PiaSession : WUNC_Core
             break;
         case WiiUNexPlugin.WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_STARTUP:
             {
-                ((PIASESSION_START_ARG)coreArg).callback( ret, assetResult );
+                if( ((PIASESSION_START_ARG)coreArg).callback != null )
+                {
+                    ((PIASESSION_START_ARG)coreArg).callback( ret, assetResult );
+                }
             }
             break;
         case WiiUNexPlugin.WUNP_ASYNCRESULT_NUM.WUPP_ASYNCRESULT_NUM_SESSION_CLEANUP:
@@ -1151,7 +1154,7 @@ public class WUNA_PiaSession : WUNC_Core
                 {
                     PiaSessionCleanUpAsync( (PIASESSION_CLEAN_ARG)coreArg );
                 }
-                else
+                else if( ((PIASESSION_CLEAN_ARG)coreArg).callback != null )
                 {
                     ((PIASESSION_CLEAN_ARG)coreArg).callback( ret, assetResult );
                 }

@@ -1223,7 +1223,8 @@ public class WUNA_Ranking : WUNC_Core
 							{
 								// The bytes are read as UTF-16 LE, the same encoding
 								// GetCommonParam writes.
-								Byte[] commonBytes = rnkResult.rankDataList[j].commonData.ToArray( );
+								// A row without common data has none to show.
+								Byte[] commonBytes = rnkResult.rankDataList[j].commonData == null ? new Byte[0] : rnkResult.rankDataList[j].commonData.ToArray( );
 								String commonString = String.Empty;
 								if ( commonBytes.Length > 0 )
 								{

@@ -62,6 +62,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheBoardsNameColumnDrawsAScoreSentWithoutAName()
+		{
+			var ranking = online.AddComponent<WUNA_Ranking>();
+			string uploaded = null;
+			ranking.UploadAsync(Score(ranking, 103, 7000, ret => uploaded = ret ? "ok" : "failed"));
+			Assert.Equal("ok", Until(() => uploaded));
+
+			ranking.m_GuiIndex |= WUNA_Ranking.GUIINDEX.COMMON;
+			var get = new WUNA_Ranking.GETRANK_ARG();
+			get.category = 103;
+			ranking.GetOrderParam(ref get.param);
+			Until(() => ranking.RankingGUI(get) == WUNC_Core.ASYNCSTATE.RANKING_GUI_DISPLAY ? "shown" : null);
+		}
+
+		[Fact]
 		public void ApproxOrderCountsTheUploadedScoresThatBeatIt()
 		{
 			var ranking = online.AddComponent<WUNA_Ranking>();
@@ -254,6 +269,11 @@ namespace Tests
 			leave.callback = (ret, r) => left = "done";
 			session.PiaSessionLeaveAsync(leave);
 			Until(() => left);
+
+			// A clean-up without a callback ends the session and the frames go on.
+			session.PiaSessionCleanUpAsync(new WUNA_PiaSession.PIASESSION_CLEAN_ARG());
+			for (int i = 0; i < 5; i++) Engine.Step();
+			Assert.False(Session_IsStartUped());
 		}
 	}
 }
