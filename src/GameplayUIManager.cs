@@ -72,6 +72,8 @@ public class GameplayUIManager : MonoBehaviour {
 
   // Use this for initialization
   void Start () {
+    // The volume lowered before the last level change comes back, also when a race loads a race.
+    AudioListener.volume = 1.0f;
     raceManager = GameObject.FindObjectOfType<RacingGameKit.Race_Manager>();
 
     gameplayManager = GameObject.FindObjectOfType<GameplayManager>();
@@ -609,8 +611,8 @@ public class GameplayUIManager : MonoBehaviour {
           }
 
           // Points come from playerPoints indexed by finishing position, so playerPoints needs an
-          // entry for every finishing slot.
-          if (names[a].Contains("Player") && gameManager.Players > 1 && times[a] != 99999.0f) {
+          // entry for every finishing slot. Only multiplayer races count for the wins board.
+          if (gameManager.GameplayMode == GameMode.Multiplayer && names[a].Contains("Player") && gameManager.Players > 1 && times[a] != 99999.0f) {
             Debug.Log(names[a] + " has ended in " + (a + 1) + " position. Earns " + gameplayManager.playerPoints[a] + " points.");
             gameManager.GivePointsToPlayer(int.Parse(ids[a]), gameplayManager.playerPoints[a], true);
           }

@@ -599,9 +599,9 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
             float RaceTimeMins = t.Minutes;
             float RaceTimeSecs = t.Seconds;
             // The fraction is two digits worth of hundredths, 83.456 s gives 45.6, and the formats
-            // round it, so 45.6 prints as "46". With one decimal the same value prints as the
-            // tenths digit "4".
-            float RaceTimeHundreths = (TimeValue * 100) % 100;
+            // round it, so 45.6 prints as "46"; from 99 it stays 99, as the seconds are not carried.
+            // With one decimal the same value prints as the tenths digit "4".
+            float RaceTimeHundreths = Math.Min((TimeValue * 100) % 100, 99);
             if (ShowFraction == true)
             {
                 // Only exactly 2 chooses the two-digit fraction; any other value takes the

@@ -52,6 +52,7 @@ namespace Tests
 			string again = race.Do("wait 1");
 			Assert.Equal("Italy", Races.Line(again, "TrackName"));
 			Assert.Equal(1, Time.timeScale);
+			Assert.Equal(1, AudioListener.volume);
 
 			race.Do("wait 7");
 			race.Do("PLUS", "DOWN", "DOWN");

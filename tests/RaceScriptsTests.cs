@@ -57,6 +57,7 @@ namespace Tests
 			Assert.Contains("gui: POS", hud);
 			Assert.Contains("gui: 1/2", hud);
 			Assert.Contains("gui: Player 2", hud);
+			Assert.Equal("00:01:99", Object.FindObjectOfType<RaceUI_SplitScreen>().FormatTime(1.996f, true, 2));
 		}
 	}
 }

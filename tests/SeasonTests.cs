@@ -63,6 +63,8 @@ namespace Tests
 			string win = play.Do("wait 4");
 			Assert.Contains("[Championship CupWin]", win);
 			Assert.Contains("Player 1 win the Championship!", win);
+			// The GP gave no points to the multiplayer wins board.
+			Assert.All(GameManager.Instance.PlayerPoints, p => Assert.Equal(-1, p));
 
 			play.Restart().Do("A");
 			Assert.Equal(1, GameMaster.Instance.lastUnlock);
