@@ -1703,7 +1703,7 @@ public class GameMaster : MonoBehaviour
     private bool _twoPlayers = false;
 
     /// <summary>
-    /// This counter is set to 0 by the constructor, ResetGame and DeleteLocalData.
+    /// This counter is set to 0 by Awake, ResetGame and DeleteLocalData.
     /// </summary>
     public int cameraUsedSlots = 0;
 
