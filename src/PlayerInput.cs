@@ -72,9 +72,7 @@ public class PlayerInput
 
 	public bool DetectControllerType()
 	{
-		bool psyp = false;
-
-		return psyp;
+		return false;
 	}
 
 	/// <summary>
@@ -934,23 +932,17 @@ public class PlayerInput
 
 	public bool CameraButton()
 	{
-		bool camera = false;
-		
-		return camera;
+		return false;
 	}
 	
 	public float GetXboxForwardIntensity()
 	{
-		float intensity = 0;
-
-		return intensity;
+		return 0;
 	}
 
 	public float GetXboxBackwardIntensity()
 	{
-		float intensity = 0;
-		
-		return intensity;
+		return 0;
 	}
 
 	#region UNIVERSAL_COMMANDS
@@ -1353,9 +1345,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1366,9 +1358,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(c).state.pro;
 					
@@ -1389,9 +1381,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1402,9 +1394,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(c).state.pro;
 					
@@ -1428,9 +1420,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 
@@ -1448,9 +1440,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(c).state.pro;
 					for (int i = 0; i < buttons.Length; i++)
@@ -1473,9 +1465,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 
@@ -1497,9 +1489,9 @@ public class PlayerInput
 				// confirms a pro controller.
 				ProControllerState state = Remote.Access(c).state.pro;
 				
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					for (int i = 0; i < buttons.Length; i++)
 					{
@@ -1523,9 +1515,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1538,9 +1530,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(i).state.pro;
 					
@@ -1560,9 +1552,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1575,9 +1567,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(i).state.pro;
 					
@@ -1597,9 +1589,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1612,9 +1604,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(i).state.pro;
 					
@@ -1634,9 +1626,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevProController)
+			if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 			{
 				ProControllerState state = Remote.Access(playerNumber - 2).state.pro;
 				
@@ -1649,9 +1641,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevProController)
+				if(remoteState.devType == RemoteDevType.kRemoteDevProController)
 				{
 					ProControllerState state = Remote.Access(i).state.pro;
 					
@@ -1763,9 +1755,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 
@@ -1776,9 +1768,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(c).state.classic;
 					
@@ -1799,9 +1791,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 				
@@ -1812,9 +1804,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(c).state.classic;
 					
@@ -1834,9 +1826,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 
@@ -1854,9 +1846,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(c).state.classic;
 					
@@ -1880,9 +1872,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 
@@ -1900,9 +1892,9 @@ public class PlayerInput
 		{
 			for (int c = 0; c < 4; c++)
 			{
-				RemoteState state2 = Remote.Access(c).state;
+				RemoteState remoteState = Remote.Access(c).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(c).state.classic;
 					
@@ -1925,9 +1917,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 				
@@ -1940,9 +1932,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(i).state.classic;
 					
@@ -1962,9 +1954,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 				
@@ -1977,9 +1969,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(i).state.classic;
 					
@@ -1999,9 +1991,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 				
@@ -2014,9 +2006,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(i).state.classic;
 					
@@ -2036,9 +2028,9 @@ public class PlayerInput
 	{
 		if (inputType != InputController.Undefined)
 		{
-			RemoteState brr = Remote.Access(playerNumber - 2).state;
+			RemoteState remoteState = Remote.Access(playerNumber - 2).state;
 			
-			if(brr.devType == RemoteDevType.kRemoteDevClassic)
+			if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 			{
 				ClassicState state = Remote.Access(playerNumber - 2).state.classic;
 				
@@ -2051,9 +2043,9 @@ public class PlayerInput
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				RemoteState state2 = Remote.Access(i).state;
+				RemoteState remoteState = Remote.Access(i).state;
 				
-				if(state2.devType == RemoteDevType.kRemoteDevClassic)
+				if(remoteState.devType == RemoteDevType.kRemoteDevClassic)
 				{
 					ClassicState state = Remote.Access(i).state.classic;
 					
