@@ -25,9 +25,9 @@ public class ChampionshipLeaderBoard : MonoBehaviour {
 	public class ChampionPosition {
 		public int points;
 		public int playerNum;
-		public ChampionPosition(int num,int num2) {
-			playerNum = num;
-			points = num2;
+		public ChampionPosition(int playerNumber,int playerPoints) {
+			playerNum = playerNumber;
+			points = playerPoints;
 			Debug.Log("Well Done");
 		}
 	}
@@ -541,25 +541,25 @@ public class ChampionshipLeaderBoard : MonoBehaviour {
 	/// counts as a win. Slot 1 is only checked in two-player games.
 	/// </summary>
 	private bool CheckCupVictory() {
-		bool result = true;
-		bool result1 = false;
+		bool player1Wins = true;
+		bool player2Wins = false;
 		if(gameMaster.TwoPlayers) {
-			result1 = true;
+			player2Wins = true;
 		}
 		for(int i = 0; i < globalPlayers; i++) {
 			if(gameManager.CupPoints[0] < gameManager.CupPoints[i]) {
-				result = false;
+				player1Wins = false;
 			}
 		}
 		if(gameMaster.TwoPlayers) {
 			for(int i = 0; i < globalPlayers; i++) {
 				if(gameManager.CupPoints[1] < gameManager.CupPoints[i]) {
-					result1 = false;
+					player2Wins = false;
 				}
 			}
 		}
-		Debug.Log("Result es " + result +" y result1 es " + result1);
-		if(result || result1) {
+		Debug.Log("Result es " + player1Wins +" y result1 es " + player2Wins);
+		if(player1Wins || player2Wins) {
 			return true;
 		}
 		return false;

@@ -10,7 +10,7 @@ public class ChampionshipWinMenu : MonoBehaviour {
 	MenuManager menuManager;
 	MenuBehaviour menuBehaviour;
 	bool unlocksScreen = false;
-	int aux;
+	int nextCup;
 	bool hasToDo = true;
 	void Start() {
 		gameManager = GameManager.Instance;
@@ -19,8 +19,8 @@ public class ChampionshipWinMenu : MonoBehaviour {
 		menuBehaviour = GetComponent<MenuBehaviour>();
 		cupIcons[(int)(gameManager.Cup.difficulty)].SetActive(true);
 		
-		aux = (int)(gameManager.Cup.difficulty) +1;
-		Debug.Log("ChampionshipWinMenu: calling unlock for cup"+aux);
+		nextCup = (int)(gameManager.Cup.difficulty) +1;
+		Debug.Log("ChampionshipWinMenu: calling unlock for cup"+nextCup);
 		
 		// Unlocks the cup one above the current difficulty index. A false result means nothing
 		// new, so confirm skips the unlock panel.

@@ -10,11 +10,11 @@ public class F1ChampionshipContinue : MonoBehaviour {
     public GameObject firstIndex, secondIndex, thirdIndex;
     public CupManager[] trialCup;
     public UILabel trackCount, trackLabel, seasonLabel, lapsLabel;
+    public enum MenuType { CHAMPIONSHIP, TRIAL };
     /// <summary>
     /// Index 0 is the main screen, 1 the secondary choice screen, 2 the confirmation screen used
     /// only in two-player mode.
     /// </summary>
-    public enum MenuType { CHAMPIONSHIP, TRIAL };
     private int index;
     private GameMaster gameMaster;
     private GameManager gameManager;
@@ -47,8 +47,8 @@ public class F1ChampionshipContinue : MonoBehaviour {
         lapsLabel.text = "Laps: " + GameManager.Instance.Laps;
         // ActualTrack is zero-based, so adding one gives the shown number, e.g. index 2 of 5
         // tracks shows "Track 3 / 5".
-        int a = gameManager.Cup.ActualTrack + 1;
-        trackCount.text = "Track " + a + " / " + gameManager.Cup.trackScenes.Length;
+        int trackNumber = gameManager.Cup.ActualTrack + 1;
+        trackCount.text = "Track " + trackNumber + " / " + gameManager.Cup.trackScenes.Length;
         
         if (gameMaster.TwoPlayers)
             trackLabel.text = "Next GP: " + gameManager.Cup.trackNames[gameMaster.raceCircuit1];
@@ -88,8 +88,8 @@ public class F1ChampionshipContinue : MonoBehaviour {
     void Update()
     {
         // Labels are rebuilt every frame so they follow changes made while the menu is open.
-        int a = gameManager.Cup.ActualTrack + 1;
-        trackCount.text = "Track " + a + " / " + gameManager.Cup.trackScenes.Length;
+        int trackNumber = gameManager.Cup.ActualTrack + 1;
+        trackCount.text = "Track " + trackNumber + " / " + gameManager.Cup.trackScenes.Length;
 
         if (gameMaster.TwoPlayers)
         {

@@ -314,7 +314,7 @@ public class F1ChampionshipSetup : MonoBehaviour {
 
         gameManager.Cup.ActualTrack = 0;
         gameMaster.championshipSession = 1;
-        // Car upgrades go back to zero points and 1.0 multipliers for the new season.
+        // Car upgrades go back to zero tokens and level 1 on every stat for the new season.
         gameMaster.saveCarPoints = 0;
         gameMaster.saveCarMaxSpeed = 1;
         gameMaster.saveCarAcceleration = 1;
