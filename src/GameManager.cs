@@ -47,7 +47,7 @@ public class GameManager : ScriptableObject {
 	private GameMode gameMode;
 	private int[] mpJoystick = new int[globalPlayers];
 	private int lastUnlockInt = 1;
-	private float[] highScoreInt = new float[5];
+	private float[] highScores = new float[5];
 	private string xliveName;
 	private bool offTV = false;
 	private int playerJoystick = 0;
@@ -493,9 +493,7 @@ public class GameManager : ScriptableObject {
 	}
 	
 	public bool CheckCup(Difficulty difficulty){
-		bool auxBool = false;
-		auxBool = System.Convert.ToBoolean(PlayerPrefs.GetInt(difficulty.ToString(), 0));
-		return auxBool;
+		return System.Convert.ToBoolean(PlayerPrefs.GetInt(difficulty.ToString(), 0));
 	}
 	
 	public void SetTraditional(){
@@ -632,9 +630,7 @@ public class GameManager : ScriptableObject {
 	//SE OBTIENE EL HIGH SCORE LOCAL
 	//-------------------------------------------------
 	public float GetHighScore(Difficulty difficulty){
-		float auxScore = 0;
-		auxScore = PlayerPrefs.GetFloat("New_HighScore-" + difficulty.ToString(), 0);
-		return auxScore;
+		return PlayerPrefs.GetFloat("New_HighScore-" + difficulty.ToString(), 0);
 	}
 	//-------------------------------------------------
 
@@ -659,9 +655,7 @@ public class GameManager : ScriptableObject {
 	//SE OBTIENE EL ULTIMO HIGH SCORE SUBIDO AL LEADERBOARD
 	//-------------------------------------------------
 	public float GetLastUploadedHighScore(Difficulty difficulty){
-		float auxScore = 0;
-		auxScore = PlayerPrefs.GetFloat("New_LU-HighScore-" + difficulty.ToString(), 0);
-		return auxScore;
+		return PlayerPrefs.GetFloat("New_LU-HighScore-" + difficulty.ToString(), 0);
 	}
 	//-------------------------------------------------
 
@@ -723,11 +717,11 @@ public class GameManager : ScriptableObject {
 	{
 		get
 		{
-			return highScoreInt;
+			return highScores;
 		}
 		set
 		{
-			highScoreInt = value;
+			highScores = value;
 		}
 	}
 	

@@ -725,9 +725,7 @@ public class GameMaster : MonoBehaviour
     /// </summary>
     public float GetLastUploadedHighScore(int cup)
     {
-        float highScore = 0;
-        highScore = PlayerPrefs.GetFloat("New_LU-HighScore-" + cup, 0);
-        return highScore;
+        return PlayerPrefs.GetFloat("New_LU-HighScore-" + cup, 0);
     }
 
     // set the high score on playerprefs
@@ -1673,7 +1671,7 @@ public class GameMaster : MonoBehaviour
 
     // ----------- 2 PLAYERS 
 
-    // Player 2
+    // Two-player season, with player 1's car
     public int _raceCircuit1 = 0;
     public int _championshipSession1 = 1;
     public int[] _circuitOrder1 = new int[20];
@@ -1690,7 +1688,7 @@ public class GameMaster : MonoBehaviour
     public int _saveCarDrag1 = 1;
     public int _saveCarTraction1 = 1;
 
-    // Player 3
+    // Two-player season: player 2's car
     public int _saveCarPoints2 = 0;
     public int _saveCarMaxSpeed2 = 1;
     public int _saveCarAcceleration2 = 1;
