@@ -269,29 +269,21 @@ public class F1MusicManager : MonoBehaviour
 	// Player input methods
 	private bool Up()
 	{
-		bool state = false;
-		state = input.Up();
-		return state;
+		return input.Up();
 	}
 	
 	private bool Down()
 	{
-		bool state = false;
-		state = input.Down();
-		return state;
+		return input.Down();
 	}
 	
 	private bool Right()
 	{
-		bool state = false;
-		state = input.Right();
-		return state;
+		return input.Right();
 	}
 	
 	private bool Left()
 	{
-		bool state = false;
-		state = input.Left();
-		return state;
+		return input.Left();
 	}
 }

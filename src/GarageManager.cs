@@ -748,36 +748,26 @@ public class GarageManager : MonoBehaviour
     /// </summary>
     bool Share()
     {
-        bool result = false;
-        result = input.Up();
-        return result;
+        return input.Up();
     }
 
     bool Up()
     {
-        bool result = false;
-        result = input.Up();
-        return result;
+        return input.Up();
     }
 
     bool Down()
     {
-        bool result = false;
-        result = input.Down();
-        return result;
+        return input.Down();
     }
 
     bool Right()
     {
-        bool result = false;
-        result = input.Right();
-        return result;
+        return input.Right();
     }
 
     bool Left()
     {
-        bool result = false;
-        result = input.Left();
-        return result;
+        return input.Left();
     }
 }

@@ -15,7 +15,7 @@ public class MultiplayerGUI : MonoBehaviour
     }
     public PlayerState[] playerState;
     bool oneReady;
-    bool anyInit;
+    bool noneInit;
     public MultiplayerReferences[] references;
     public MeshRenderer[] renderers;
     public Texture2D[] textures;
@@ -75,14 +75,13 @@ public class MultiplayerGUI : MonoBehaviour
             }
         }
 
-        // anyInit actually means no player is still in INIT: it is true only when nobody is
-        // mid-tuning.
-        anyInit = true;
+        // noneInit is true only when no player is still in INIT, that is nobody is mid-tuning.
+        noneInit = true;
         for (int i = 0; i < playerState.Length; i++)
         {
             if (playerState[i] == PlayerState.INIT)
             {
-                anyInit = false;
+                noneInit = false;
                 break;
             }
         }
@@ -113,7 +112,7 @@ public class MultiplayerGUI : MonoBehaviour
                     case PlayerState.READY:
                         // The move to the next menu is triggered by any ready player pressing
                         // Confirm again, and only when no one is still tuning.
-                        if (anyInit && oneReady)
+                        if (noneInit && oneReady)
                             NextMenu();
                         break;
                 }
@@ -185,15 +184,11 @@ public class MultiplayerGUI : MonoBehaviour
 
     bool Confirm(int joystickId)
     {
-        bool result = false;
-        result = inputs[joystickId].Confirm();
-        return result;
+        return inputs[joystickId].Confirm();
     }
 
     bool Cancel(int joystickId)
     {
-        bool result = false;
-        result = inputs[joystickId].Cancel();
-        return result;
+        return inputs[joystickId].Cancel();
     }
 }
