@@ -102,11 +102,9 @@ public class TimeTrialLeaderBoard : MonoBehaviour {
 			for(int i = 0; i < basicRaceNames.Length; i++){
 				if(i < gameMaster.timeTrialActual.Length){
 					int auxNumber = i + 1;
-					float auxValue = 0;
 					basicRaceNames[i].text = "Lap " + auxNumber;
-					auxValue = gameMaster.timeTrialActual[i];
 					// Lap numbers are one-based, so index 0 is shown as "Lap 1".
-					basicRaceTimes[i].text = gameManager.FormatTime(auxValue, true, 2, false);
+					basicRaceTimes[i].text = gameManager.FormatTime(gameMaster.timeTrialActual[i], true, 2, false);
 				}
 			}
 			for(int i = 0; i < bestTime.Length; i++){
@@ -121,9 +119,8 @@ public class TimeTrialLeaderBoard : MonoBehaviour {
 			}
 			// The total always adds exactly the first three laps, so timeTrialActual needs at
 			// least three entries or this throws.
-			float auxTotal = gameMaster.timeTrialActual[0] + gameMaster.timeTrialActual[1] + gameMaster.timeTrialActual[2];
-			totalTimeSeconds = auxTotal;
-			totalTime.text = gameManager.FormatTime(totalTimeSeconds, true, (float)2);
+			totalTimeSeconds = gameMaster.timeTrialActual[0] + gameMaster.timeTrialActual[1] + gameMaster.timeTrialActual[2];
+			totalTime.text = gameManager.FormatTime(totalTimeSeconds, true, 2);
 		}
 	}
 	
