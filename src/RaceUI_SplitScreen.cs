@@ -88,8 +88,8 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
 
     void Update()
     {
-        // The players are resolved once, on the first frame the race manager has one, because
-        // Race_Manager may register them after Start runs.
+        // The players are resolved once the race manager has both, because Race_Manager may
+        // register them after Start runs.
         if (!racersFound)
         {
             // The lookup starts once Player1 is registered; Player2 is looked up once it is
@@ -215,15 +215,15 @@ public class RaceUI_SplitScreen : MonoBehaviour, RacingGameKit.Interfaces.IRGKUI
             // any frame.
             if (_ShowCharacterCountdown == true)
             {
-                windowCountdownCharacter = GUI.Window((int)999, windowCountdownCharacter, RenderCountdownWindow, string.Empty, "CountDownWindowStyle");
+                windowCountdownCharacter = GUI.Window(999, windowCountdownCharacter, RenderCountdownWindow, string.Empty, "CountDownWindowStyle");
             }
             if (_ShowImageCountdown == true)
             {
-                windowCountdownImage = GUI.Window((int)999, windowCountdownImage, RenderCountDownWindowImages, string.Empty, "TransparentWindow");
+                windowCountdownImage = GUI.Window(999, windowCountdownImage, RenderCountDownWindowImages, string.Empty, "TransparentWindow");
             }
             if (_ShowGoWindow == true)
             {
-                windowGo = GUI.Window((int)999, windowGo, RenderGoWindow, string.Empty, "CountDownWindowStyle");
+                windowGo = GUI.Window(999, windowGo, RenderGoWindow, string.Empty, "CountDownWindowStyle");
             }
 
             if (_ShowResults == true)
