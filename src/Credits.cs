@@ -61,7 +61,7 @@ public class Credits : MonoBehaviour {
 		gpSound = gameObject.GetComponent<AudioSource>();
 		// One audio source is routed to the GamePad and played. The same source is then played
 		// again through GetComponent.
-		UnityEngine.WiiU.AudioSourceOutput.Assign (gpSound, UnityEngine.WiiU.AudioOutput.Gamepad);
+		UnityEngine.WiiU.AudioSourceOutput.Assign (gpSound, UnityEngine.WiiU.AudioOutput.GamePad);
 		gpSound.Play();
 		
 		GetComponent<AudioSource>().Play();

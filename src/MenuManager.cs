@@ -71,16 +71,16 @@ public class MenuManager : MonoBehaviour {
 		if(GameObject.Find("Main Screen")){
 			Debug.Log("Desactivar audio");
 			if(GameManager.Instance.IsOffTV){
-				AudioSourceOutput.Assign(audioSource, AudioOutput.GAMEPAD);
+				AudioSourceOutput.Assign(audioSource, AudioOutput.GamePad);
 			}else{
-				AudioSourceOutput.Unassign(audioSource, AudioOutput.GAMEPAD);
+				AudioSourceOutput.Unassign(audioSource, AudioOutput.GamePad);
 			}
 			audioSource.Stop();
 		}else{
 			if(GameManager.Instance.IsOffTV){
-				AudioSourceOutput.Assign(audioSource, AudioOutput.GAMEPAD);
+				AudioSourceOutput.Assign(audioSource, AudioOutput.GamePad);
 			}else{
-				AudioSourceOutput.Unassign(audioSource, AudioOutput.GAMEPAD);
+				AudioSourceOutput.Unassign(audioSource, AudioOutput.GamePad);
 			}
 			Debug.Log("Activar audio");
 			if(!audioSource.isPlaying){

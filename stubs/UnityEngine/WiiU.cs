@@ -12,7 +12,7 @@ namespace UnityEngine.WiiU
 		public static bool homeMenuEnabled = true;
 	}
 
-	public enum AudioOutput { GamePad, GAMEPAD = GamePad, Gamepad = GamePad, DRCAll = GamePad }
+	public enum AudioOutput { GamePad, DRCAll = GamePad }
 
 	public static class AudioSourceOutput
 	{
