@@ -42,10 +42,10 @@ public class CarPerfomance : MonoBehaviour {
 		public int points;
 		public int playerNum;
 
-		public PerfomanceSlot(int num, int num2){
+		public PerfomanceSlot(int player, int playerPoints){
 
-			playerNum = num;
-			points = num2;
+			playerNum = player;
+			points = playerPoints;
 			Debug.Log ("Well Done");
 		}
 	}
