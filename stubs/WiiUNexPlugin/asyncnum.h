@@ -1,5 +1,5 @@
 /* Stand-in for the numbers of the console online library's asynchronous result kinds, as the
-   managed wrapper's enum WUNP_ASYNCRESULT_NUM gives them (src/WiiUNexPlugin.6.cs). */
+   managed wrapper's enum WUNP_ASYNCRESULT_NUM gives them (src/WiiUNexPlugin.NativeTypes.cs). */
 #pragma once
 #define WUNP_ASYNCRESULT_NUM_INITIALIZENEX 0x5a
 #define WUNP_ASYNCRESULT_NUM_FINALIZENEX 0x5b
