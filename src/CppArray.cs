@@ -64,7 +64,6 @@ public struct CppArray
 			// The terminator is counted in count, so "ab" gives count 3 and a 6-byte buffer.
 			param += '\0';
 			
-			// str1
 			cppParam.count			= param.Length;
 			cppParam.ptr			= Util_UnmanagedManager.AllocHGlobal(2 * param.Length, true);
 			// Every allocation is added to useptr so the caller can free all of them after the

@@ -498,7 +498,7 @@ public partial class WiiUNexPlugin
 		return FinalizePiaCommonInt(asyncId);
 	}
 
-	public static bool Inet_InitializeAsync(ref uint asyncId, uint mtuSize = 1240 )
+	public static bool Inet_InitializeAsync(ref uint asyncId, uint mtuSize = DEFAULT_MTU_SIZE )
 	{
 		asyncId = PublishAsyncId ();
 

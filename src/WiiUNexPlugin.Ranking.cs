@@ -319,7 +319,7 @@ public static partial class WiiUNexPlugin
     /// <param name="timeoutBytesPerSecond">Required: timeout bytes</param>
     /// <param name="minimumTimeoutMilliSecond">Optional: Minimum timeout milliseconds</param>
     /// <returns>true - success / false - failure</returns>
-    public static bool DataStore_SetDataTransferTimeout(ref uint asyncId, UInt32 timeoutBytesPerSecond, int minimumTimeoutMilliSecond = 60000)
+    public static bool DataStore_SetDataTransferTimeout(ref uint asyncId, UInt32 timeoutBytesPerSecond, int minimumTimeoutMilliSecond = DEFAULT_DATA_TRANSFER_MINIMUM_TIMEOUT)
     {
         asyncId = PublishAsyncId();
         // When the caller gives no minimum, 60000 ms is sent, a floor of one minute.
@@ -339,13 +339,13 @@ public static partial class WiiUNexPlugin
         List<WUNP_RANKINGCACHEDRESULT> ret = new List<WUNP_RANKINGCACHEDRESULT>();
 
         {
-            List<IntPtr> pttt = new List<IntPtr>();
+            List<IntPtr> ptrList = new List<IntPtr>();
             // Two steps are needed: CppArray_INT reads the wrapper at src, then CppArray walks its
             // ptr to collect the element pointers. An empty native array gives an empty list.
-            new CppArray((new CppArray_INT(src)).ptr).ToList(ref pttt);
+            new CppArray((new CppArray_INT(src)).ptr).ToList(ref ptrList);
             // Each element pointer is turned into a managed result in native order, so indexes
             // match the categories that were requested.
-            foreach (var p in pttt)
+            foreach (var p in ptrList)
                 ret.Add(new WUNP_RANKINGCACHEDRESULT(p));
         }
 
@@ -955,16 +955,16 @@ public static partial class WiiUNexPlugin
 
         // This path makes only one unmanaged block, so it is held directly and freed alone, not
         // through a list.
-        var ptrList = CopyStruct(p);
+        var ptr = CopyStruct(p);
 
         asyncId = PublishAsyncId();
 
         //Invoke the API
-        bool ret = Ranking2_GetCommonDataAsyncInt(ptrList, asyncId, timeOut);
+        bool ret = Ranking2_GetCommonDataAsyncInt(ptr, asyncId, timeOut);
 
         // This is freed right after queuing, so the native side must already have copied the
         // parameters.
-        Util_UnmanagedManager.FreeHGlobal(ptrList, true);
+        Util_UnmanagedManager.FreeHGlobal(ptr, true);
 
         return ret;
     }
@@ -1133,11 +1133,11 @@ public static partial class WiiUNexPlugin
         CppArray_INT arr;
         arr = new CppArray_INT(src);
 
-        List<IntPtr> pttt = new List<IntPtr>();
+        List<IntPtr> ptrList = new List<IntPtr>();
         // The outer list has one inner list for each native element, in order. An empty outer
         // array gives an empty list.
-        new CppArray(arr.ptr).ToList(ref pttt);
-        foreach (var p in pttt)
+        new CppArray(arr.ptr).ToList(ref ptrList);
+        foreach (var p in ptrList)
             ret.Add(Subscriber_ExchangeSubscriberContents(p));
 
         return ret;
@@ -1151,9 +1151,9 @@ public static partial class WiiUNexPlugin
     {
         List<WUNP_SUBSCRIBERCONTENT> ret = new List<WUNP_SUBSCRIBERCONTENT>();
 
-        List<IntPtr> pttt = new List<IntPtr>();
-        new CppArray((new CppArray_INT(src)).ptr).ToList(ref pttt);
-        foreach (var p in pttt)
+        List<IntPtr> ptrList = new List<IntPtr>();
+        new CppArray((new CppArray_INT(src)).ptr).ToList(ref ptrList);
+        foreach (var p in ptrList)
             ret.Add(new WUNP_SUBSCRIBERCONTENT(p));
 
         return ret;

@@ -837,12 +837,8 @@ public partial class WiiUNexPlugin
 	[DllImport("WiiUNexPlugin", EntryPoint = "Transport_IsSendTarget")]
 	private static extern bool Transport_IsSendTargetInt(uint asyncId, int handle, ulong stationId);
 
-	/// <summary>
-	/// The default stationId is the same number as STATION_ID_INVALID. An attribute default must be
-	/// a literal, which is why the constant cannot be named here.
-	/// </summary>
 	[DllImport("WiiUNexPlugin")]
-	public static extern bool Transport_GetRequest(int handle, ulong stationId = 18446744073709551613uL);
+	public static extern bool Transport_GetRequest(int handle, ulong stationId = STATION_ID_INVALID);
 
 	[DllImport("WiiUNexPlugin", EntryPoint = "Transport_GetStationDataByStationIndex")]
 	private static extern bool Transport_GetStationDataByStationIndexInt(ref IntPtr stationData, uint index);
