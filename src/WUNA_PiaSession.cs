@@ -348,7 +348,7 @@ public class WUNA_PiaSession : WUNC_Core
         PIASESSION_CLEAN_ARG tmpArg = cleanUpArg.Clone<PIASESSION_CLEAN_ARG>();
 
         // まずLeave試してみる
-        if ( GetStationID() != 18446744073709551613 )
+        if ( GetStationID() != WiiUNexPlugin.STATION_ID_INVALID )
         {
             WUNC_LOG("U::Pia PiaSessionLeaveAndCleanAsync. Leave.");
             // The leave argument is tagged with the CLEANUP asyncNum. When innerCoreCallback

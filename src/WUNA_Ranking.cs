@@ -930,7 +930,7 @@ public class WUNA_Ranking : WUNC_Core
 	
 	public StatsFlag GetStatsFlag( )
 	{
-		return ( StatsFlag )m_GetFlag;
+		return m_GetFlag;
 	}
 	
 	/// <summary>

@@ -9,13 +9,13 @@ public class WUNC_DataStore_Core : WUNC_Core {
 	[SerializeField]
 	public string m_HTTPThreadPriority =0u.ToString();
 	[SerializeField]
-	public string m_RelayBufferSize = 0x4000.ToString();
+	public string m_RelayBufferSize = WiiUNexPlugin.DEFAULT_RELAY_BUFFER_SIZE.ToString();
 	[SerializeField]
-	public string m_HTTPBufferSize = 0x8000.ToString();
+	public string m_HTTPBufferSize = WiiUNexPlugin.DEFAULT_HTTP_BUFFER_SIZE.ToString();
 	[SerializeField]
-	public string m_TimeoutBytesPerSecond = 167.ToString();
+	public string m_TimeoutBytesPerSecond = WiiUNexPlugin.DEFAULT_DATA_TRANSFER_TIMEOUT_BYTES_PER_SECOND.ToString();
 	[SerializeField]
-	public int m_MinimumTimeoutMilliSecond = 60000;
+	public int m_MinimumTimeoutMilliSecond = WiiUNexPlugin.DEFAULT_DATA_TRANSFER_MINIMUM_TIMEOUT;
 
 	//コンストラクタ
 	public WUNC_DataStore_Core() {
@@ -353,7 +353,7 @@ public class WUNC_DataStore_Core : WUNC_Core {
 
 		// Type 14 has a stricter limit. The sixth call within 60 seconds trips it, because the
 		// test is 5 < cnt.
-		if( type == 14 ){
+		if( type == MIDDLEWARE_TYPE.DataStore_SearchObjectNofify ){
 			if( 5 < cnt ){
 				ret = true;
 				WUNC_Core.WUNC_LOG("Object search frequency exceeds five times per minute.");

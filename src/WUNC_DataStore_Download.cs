@@ -677,7 +677,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
         pParam.persistenceTarget = new WUNP_DATASTOREPERSISTENCETARGET();
         pParam.persistenceTarget.ownerId = 0;
         //!	0xFFFF	使用しない
-        pParam.persistenceTarget.persistenceSlotId = 0xFFFF;
+        pParam.persistenceTarget.persistenceSlotId = INVALID_PERSISTENCE_SLOT_ID;
         pParam.accessPassword = 0;
     }
     public void InitDeleteParam(ref WUNP_DATASTOREDELETEPARAM pParam)
@@ -721,7 +721,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
             }
         }
         // 0xFFFF is sent when the data-type filter is disabled.
-        pSearchParam.dataType = 0xFFFF;
+        pSearchParam.dataType = INVALID_DATA_TYPE;
         if (this.m_DataTypeEnable)
         {
             // The cast keeps only the low 16 bits. For example, 70000 becomes 4464.
@@ -827,7 +827,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
         pGetMetaParam.persistenceTarget = new WUNP_DATASTOREPERSISTENCETARGET();
         pGetMetaParam.persistenceTarget.ownerId = 0;
         //!	0xFFFF	使用しない
-        pGetMetaParam.persistenceTarget.persistenceSlotId = 0xFFFF;
+        pGetMetaParam.persistenceTarget.persistenceSlotId = INVALID_PERSISTENCE_SLOT_ID;
         uint resultOption = 0;
         if ((this.m_ResultOption & RESULT_FLAG.TAGS) == RESULT_FLAG.TAGS)
         {
@@ -931,7 +931,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
         // num above the batch capacity is rejected rather than clamped.
         if (num > WiiUNexPlugin.BATCH_PROCESSING_CAPACITY)
         {
-            WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamDo num > WiiUNexPlugin.BATCH_PROCESSING_CAPACITY( {0} )",(UInt32)WiiUNexPlugin.BATCH_PROCESSING_CAPACITY);
+            WUNC_LOG("WUNC_DataStore_Downloader::GetGetMetaListParamDo num > WiiUNexPlugin.BATCH_PROCESSING_CAPACITY( {0} )",WiiUNexPlugin.BATCH_PROCESSING_CAPACITY);
             return false;
         }
 
@@ -941,7 +941,7 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
             return false;
         }
 
-        for (int i = (int)0; i < (int)num; ++i)
+        for (int i = 0; i < (int)num; ++i)
         {
             WUNP_DATASTOREGETMETAPARAM param;
             param = new WUNP_DATASTOREGETMETAPARAM();

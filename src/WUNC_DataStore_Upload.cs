@@ -13,12 +13,12 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 
 	// SET postDataParam
 	public string m_PostName = string.Empty;
-	public int m_PostType = (int)0;
+	public int m_PostType = 0;
 	public bool m_PostPeriodDefault = true;
 	/// <summary>
 	/// The default period of 90 matches the compare period default used in GetChangeMetaParam.
 	/// </summary>
-	public int m_PostPeriod = 90;
+	public int m_PostPeriod = DEFAULT_PERIOD;
 	public Permission m_PostAccessPermission = Permission.PERMISSION_PRIVATE;
 	[SerializeField]
 	public List<string> m_PostAccessPermissionTextList = new List<string>();
@@ -58,7 +58,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 	[SerializeField]
 	public ComparisonFlag m_ChangeMetaComparisonFlag = ComparisonFlag.COMPARISON_FLAG_NONE;
 	public string m_ChangeMetaCompareName;
-	public int m_ChangeMetaComparePeriod = 90;
+	public int m_ChangeMetaComparePeriod = DEFAULT_PERIOD;
 	public Permission m_ChangeMetaCompareAccessPermission = Permission.PERMISSION_PRIVATE;
 	[SerializeField]
 	public List<string> m_ChangeMetaCompareAccessPermissionTextList = new List<string>();
@@ -67,7 +67,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 	public List<string> m_ChangeMetaCompareUpdatePermissionTextList = new List<string>();
 	[SerializeField]
 	public List<string> m_ChangeMetaCompareTagTextList = new List<string>(16);
-	public int m_ChangeMetaCompareDataType = (int)0;
+	public int m_ChangeMetaCompareDataType = 0;
 	[SerializeField]
 	public DataStatus m_ChangeMetaCompareDataStatus = DataStatus.DATA_STATUS_NONE;
 
@@ -687,7 +687,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 		}
 
 		// inspect
-		Int32 flag = (Int32)(((Int32)this.m_PostDataFlag >> 1) & 0b11);
+		Int32 flag = (((Int32)this.m_PostDataFlag >> 1) & 0b11);
 		Int32 test = ((Int32)this.m_PostDataFlag & 0b1000);
 		Int32 test2 = ((Int32)this.m_PostDataFlag & 0b1_0000) << 2;
 		pPostParam.dataFlag = (WiiUNexPlugin.DataFlag)(flag | test | test2);
@@ -732,7 +732,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 		// the same way.
 		if (this.m_PersistEnable == false)
 		{
-			pPostParam.persistence.slotId = 65535; //永続化しない＝65535指定
+			pPostParam.persistence.slotId = INVALID_PERSISTENCE_SLOT_ID; //永続化しない＝65535指定
 		}
 		else
 		{
@@ -995,7 +995,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 		pChangeMetaParam.compareParam.accessPermission.permission = Permission.PERMISSION_PUBLIC;
 		pChangeMetaParam.compareParam.updatePermission = new WUNP_DATASTOREPERMISSION();
 		pChangeMetaParam.compareParam.updatePermission.permission = Permission.PERMISSION_PUBLIC;
-		pChangeMetaParam.compareParam.period = 90;
+		pChangeMetaParam.compareParam.period = DEFAULT_PERIOD;
 		pChangeMetaParam.compareParam.dataType = 0;
 		pChangeMetaParam.compareParam.dataStatus = DataStatus.DATA_STATUS_NONE;
 
@@ -1077,7 +1077,7 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 			}
 			else
 			{
-				pChangeMetaParam.compareParam.period = 90;
+				pChangeMetaParam.compareParam.period = DEFAULT_PERIOD;
 			}
 			// Compare tags are copied whenever the list is non-empty, whether or not the tags flag
 			// is set.
