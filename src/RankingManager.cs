@@ -256,10 +256,9 @@ public class RankingManager : MonoBehaviour
 
     private void InitRankItem()
     {
-        rankItem = gameObject.GetComponent<WUNA_Ranking>();
-        int category = this.category;
-        rankItem.m_GetCategory = category.ToString();
-        rankItem.m_UpCategory = category.ToString();
+        ranking = gameObject.GetComponent<WUNA_Ranking>();
+        ranking.m_GetCategory = category.ToString();
+        ranking.m_UpCategory = category.ToString();
 
         //GetDataParam
         rnkArg = new WUNA_Ranking.GETRANK_ARG();
@@ -276,25 +275,25 @@ public class RankingManager : MonoBehaviour
         uploadArg.uniqueId = 0;
         uploadArg.callback = new WUNA_Ranking.RankingUploadCB(UploadScoreCallBack);
         uploadArg.uniqueIdUseCurrentLogin = false;
-        rankItem.GetScoreParam(ref uploadArg.param);
+        ranking.GetScoreParam(ref uploadArg.param);
 
         //UPLOAD COMMON
-        arg_rnk = new WUNA_Ranking.UPLOADCOMMON_ARG();
+        uploadCommonArg = new WUNA_Ranking.UPLOADCOMMON_ARG();
         // The player name is sent as UTF-16 common data. DownloadScoresCallBack decodes it with
         // the same encoding, so both ends must match.
-        arg_rnk.param = new List<byte>(System.Text.Encoding.Unicode.GetBytes(gameManager.playerName));
-        arg_rnk.uniqueIdUseCurrentLogin = false;
-        arg_rnk.uniqueId = 0;
-        arg_rnk.callback = new WUNA_Ranking.UploadCommonCB(UploadCommonCallBack);
+        uploadCommonArg.param = new List<byte>(System.Text.Encoding.Unicode.GetBytes(gameManager.playerName));
+        uploadCommonArg.uniqueIdUseCurrentLogin = false;
+        uploadCommonArg.uniqueId = 0;
+        uploadCommonArg.callback = new WUNA_Ranking.UploadCommonCB(UploadCommonCallBack);
     }
 
     private void DownloadScores()
     {
-        rankItem.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_RANGE;
+        ranking.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_RANGE;
         rnkArg.rankingMode = WiiUNexPlugin.RankingMode.RANKING_MODE_RANGE;
         rnkArg.callback = new WUNA_Ranking.RankingGetCB(DownloadTopCallBack);
-        rankItem.GetOrderParam(ref rnkArg.param);
-        rankItem.SendMessage("GetRankAsync", rnkArg);
+        ranking.GetOrderParam(ref rnkArg.param);
+        ranking.SendMessage("GetRankAsync", rnkArg);
     }
 
     /// <summary>
@@ -378,11 +377,11 @@ public class RankingManager : MonoBehaviour
                     topItemsSave[category][i].position = topItems[i].position.text;
                 }
 
-                rankItem.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_FRIEND_RANGE;
+                ranking.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_FRIEND_RANGE;
                 rnkArg.rankingMode = WiiUNexPlugin.RankingMode.RANKING_MODE_FRIEND_RANGE;
                 rnkArg.callback = new WUNA_Ranking.RankingGetCB(DownloadTopFriendsCallBack);
-                rankItem.GetOrderParam(ref rnkArg.param);
-                rankItem.SendMessage("GetRankAsync", rnkArg);
+                ranking.GetOrderParam(ref rnkArg.param);
+                ranking.SendMessage("GetRankAsync", rnkArg);
             }
             else
             {
@@ -449,11 +448,11 @@ public class RankingManager : MonoBehaviour
 
             if (gameMaster.GetHighScore((int)difficulty) != 0)
             {
-                rankItem.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
+                ranking.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
                 rnkArg.rankingMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
                 rnkArg.callback = new WUNA_Ranking.RankingGetCB(DownloadYourPositionCallBack);
-                rankItem.GetOrderParam(ref rnkArg.param);
-                rankItem.SendMessage("GetRankAsync", rnkArg);
+                ranking.GetOrderParam(ref rnkArg.param);
+                ranking.SendMessage("GetRankAsync", rnkArg);
             }
             else
             {
@@ -482,11 +481,11 @@ public class RankingManager : MonoBehaviour
 
                 if (gameMaster.GetHighScore((int)difficulty) != 0)
                 {
-                    rankItem.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
+                    ranking.m_GetMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
                     rnkArg.rankingMode = WiiUNexPlugin.RankingMode.RANKING_MODE_NEAR;
                     rnkArg.callback = new WUNA_Ranking.RankingGetCB(DownloadYourPositionCallBack);
-                    rankItem.GetOrderParam(ref rnkArg.param);
-                    rankItem.SendMessage("GetRankAsync", rnkArg);
+                    ranking.GetOrderParam(ref rnkArg.param);
+                    ranking.SendMessage("GetRankAsync", rnkArg);
                 }
                 else
                 {
@@ -592,7 +591,7 @@ public class RankingManager : MonoBehaviour
             {
                 // This converts to integer units of 1/10000 s, truncating any smaller fraction.
                 uploadArg.param.score = (uint)(localScore * 10000);
-                rankItem.SendMessage("UploadAsync", uploadArg);
+                ranking.SendMessage("UploadAsync", uploadArg);
             }
             else
             {
@@ -628,7 +627,7 @@ public class RankingManager : MonoBehaviour
             else
             {
                 Debug.Log("RANKING - Common Data Not Uploaded, Uploading");
-                rankItem.SendMessage("UploadCommonAsync", arg_rnk);
+                ranking.SendMessage("UploadCommonAsync", uploadCommonArg);
             }
         }
         else
@@ -661,10 +660,10 @@ public class RankingManager : MonoBehaviour
     }
 
     //############################################
-    private WUNA_Ranking rankItem;
+    private WUNA_Ranking ranking;
     private WUNA_Ranking.GETRANK_ARG rnkArg;
     private WUNA_Ranking.UPLOADRANK_ARG uploadArg;
-    private WUNA_Ranking.UPLOADCOMMON_ARG arg_rnk;
+    private WUNA_Ranking.UPLOADCOMMON_ARG uploadCommonArg;
     //############################################
 
     //############################################
@@ -674,7 +673,7 @@ public class RankingManager : MonoBehaviour
         Debug.Log("RANKING - END NEX START");
         WUNC_Core.NEXEND_ARG arg = new WUNC_Core.NEXEND_ARG();
         arg.callback = MyNexEndCallBack;
-        rankItem.NexEndAsync(arg);
+        ranking.NexEndAsync(arg);
     }
 
     private void MyNexEndCallBack(bool ret, WUNC_Core.ASYNCRESULT asyncResult)
