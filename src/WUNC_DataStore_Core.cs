@@ -268,13 +268,12 @@ public class WUNC_DataStore_Core : WUNC_Core {
 			}
 			//callbackがnullだと呼び出しを行わない
 			else if( ((GET_RELAYBUFFER_SIZE_ARG)coreArg).callback != null ){
-				// This variable holds the relay buffer size, not a priority. It stays 0 when ret
-				// is false.
-				uint priority = 0u;
+				// This variable holds the relay buffer size. It stays 0 when ret is false.
+				uint bufferSize = 0u;
 				if( ret ){
-					WiiUNexPlugin.DataStore_GetRelayBufferSizeResult(ref pluginResult, ref priority);
+					WiiUNexPlugin.DataStore_GetRelayBufferSizeResult(ref pluginResult, ref bufferSize);
 				}
-				((GET_RELAYBUFFER_SIZE_ARG)coreArg).callback(ret, assetResult, priority);
+				((GET_RELAYBUFFER_SIZE_ARG)coreArg).callback(ret, assetResult, bufferSize);
 			}
 			break;
 		case WiiUNexPlugin.WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SETHTTPBUFFERSIZE:
@@ -295,11 +294,11 @@ public class WUNC_DataStore_Core : WUNC_Core {
 			//callbackがnullだと呼び出しを行わない
 			else if( ((GET_HTTPBUFFER_SIZE_ARG)coreArg).callback != null ){
 				// This variable holds the HTTP buffer size and stays 0 when ret is false.
-				uint priority = 0u;
+				uint bufferSize = 0u;
 				if( ret ){
-					WiiUNexPlugin.DataStore_GetHttpBufferSizeResult(ref pluginResult, ref priority);
+					WiiUNexPlugin.DataStore_GetHttpBufferSizeResult(ref pluginResult, ref bufferSize);
 				}
-				((GET_HTTPBUFFER_SIZE_ARG)coreArg).callback(ret, assetResult, priority);
+				((GET_HTTPBUFFER_SIZE_ARG)coreArg).callback(ret, assetResult, bufferSize);
 			}
 			break;
 		case WiiUNexPlugin.WUNP_ASYNCRESULT_NUM.WUNP_ASYNCRESULT_NUM_SETDATATRANSFERTIMEOUT:

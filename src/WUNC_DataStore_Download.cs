@@ -712,12 +712,12 @@ public class WUNC_DataStore_Download : WUNC_DataStore_Core
             for (int i = 0; i < this.m_DestIDList.Count; i++)
             {
                 // An unparsable destination ID becomes 0, as with owner IDs.
-                uint ownerId = 0;
-                if (!uint.TryParse(this.m_DestIDList[i], out ownerId))
+                uint destinationId = 0;
+                if (!uint.TryParse(this.m_DestIDList[i], out destinationId))
                 {
-                    ownerId = 0;
+                    destinationId = 0;
                 }
-                pSearchParam.destinationIds.Add(ownerId);
+                pSearchParam.destinationIds.Add(destinationId);
             }
         }
         // 0xFFFF is sent when the data-type filter is disabled.

@@ -688,9 +688,9 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 
 		// inspect
 		Int32 flag = (((Int32)this.m_PostDataFlag >> 1) & 0b11);
-		Int32 test = ((Int32)this.m_PostDataFlag & 0b1000);
-		Int32 test2 = ((Int32)this.m_PostDataFlag & 0b1_0000) << 2;
-		pPostParam.dataFlag = (WiiUNexPlugin.DataFlag)(flag | test | test2);
+		Int32 notificationBit = ((Int32)this.m_PostDataFlag & 0b1000);
+		Int32 completionBit = ((Int32)this.m_PostDataFlag & 0b1_0000) << 2;
+		pPostParam.dataFlag = (WiiUNexPlugin.DataFlag)(flag | notificationBit | completionBit);
 
 		if (m_TagTextList.Count > 0)
 		{
@@ -929,8 +929,8 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 
 		// mode flag
 		Int32 flag = (((Int32)m_ChangeMetaModificationFlag >> 1) & 0b1111_1111);
-		Int32 test = ((Int32)m_ChangeMetaModificationFlag & 0b10_0000_0000);
-		pChangeMetaParam.modificationFlag = (WiiUNexPlugin.ModificationFlag)(flag | test);
+		Int32 statusBit = ((Int32)m_ChangeMetaModificationFlag & 0b10_0000_0000);
+		pChangeMetaParam.modificationFlag = (WiiUNexPlugin.ModificationFlag)(flag | statusBit);
 
 		// change meta
 		pChangeMetaParam.name = this.m_PostName;
@@ -1004,17 +1004,17 @@ public class WUNC_DataStore_Upload : WUNC_DataStore_Core
 			// The same remapping as for modification flags: bits 1 to 7 drop one place and bit 8
 			// stays. For example, 1|8 = 9 gives 4.
 			flag = (((Int32)m_ChangeMetaComparisonFlag & 0b1111_1111) >> 1);
-			test = ((Int32)m_ChangeMetaComparisonFlag & 0b1_0000_0000);
-			Int32 test2 = ((Int32)m_ChangeMetaComparisonFlag & 0b10_0000_0000);
+			statusBit = ((Int32)m_ChangeMetaComparisonFlag & 0b1_0000_0000);
+			Int32 allBit = ((Int32)m_ChangeMetaComparisonFlag & 0b10_0000_0000);
 			// Any inspector value with bit 9 set, which includes COMPARISON_FLAG_ALL (65535),
 			// becomes COMPARISON_FLAG_ALL, ignoring the other bits.
-			if (test2 > 0)
+			if (allBit > 0)
 			{
 				pChangeMetaParam.compareParam.comparisonFlag = WiiUNexPlugin.ComparisonFlag.COMPARISON_FLAG_ALL;
 			}
 			else
 			{
-				pChangeMetaParam.compareParam.comparisonFlag = (WiiUNexPlugin.ComparisonFlag)(flag | test | test2);
+				pChangeMetaParam.compareParam.comparisonFlag = (WiiUNexPlugin.ComparisonFlag)(flag | statusBit | allBit);
 			}
 			// Each compared field takes the inspector value only when its flag survived the
 			// remapping above. Otherwise it keeps a neutral value (empty name, PUBLIC, zero,
